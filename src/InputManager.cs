@@ -67,6 +67,10 @@ public class InputManager : MonoBehaviour {
 								DotsManager.instance.SomeRandomFunction();
 								DotsManager.instance.isThisFirstClick=false;
 							}
+							else if (enableInputTaking)
+							{
+								BatsManManager.instance.SwingBat();
+							}
 						}
 					}
 				}

@@ -1,0 +1,32 @@
+// Stand-in for the Unity engine: Component and Behaviour.
+using System;
+
+namespace UnityEngine
+{
+	public class Component : Object
+	{
+		public GameObject gameObject { get; internal set; }
+		public Transform transform => gameObject.transform;
+		public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+		public override string name { get => gameObject.name; set => gameObject.name = value; }
+
+		public T GetComponent<T>() => gameObject.GetComponent<T>();
+		public Component GetComponent(Type type) => gameObject.GetComponent(type);
+		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
+		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
+		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
+		public bool CompareTag(string t) => gameObject.CompareTag(t);
+	}
+
+	public class Behaviour : Component
+	{
+		bool isEnabled = true;
+		internal bool awoken, live, started;
+
+		public bool enabled
+		{
+			get => isEnabled;
+			set { if (isEnabled == value) return; isEnabled = value; EngineRuntime.Changed(this); }
+		}
+	}
+}
