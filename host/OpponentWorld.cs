@@ -1,4 +1,5 @@
 // Start program: the virtual player's side of the in-game world, in its own plane z = 100 (same x/y layout as the player's).
+using System.Linq;
 using UnityEngine;
 using UnityEngine.UI;
 
@@ -40,8 +41,9 @@ public static class OpponentWorld
 		balls.opponentBall = opponentBall;
 		balls.bowlingPoint = Kit.Obj("VPBowlingPoint", side.transform, new Vector3(7.5f, 0f, Z)).transform;
 
-		balls.runsText = Kit.Obj("VPRunsText", side.transform, new Vector3(-7.5f, 4f, Z)).AddComponent<Text>();
-		balls.runsText.text = "0";
+		// Its runs show on the in-game screen, top right, while a match against it runs.
+		GameObject gamePanel = EngineRuntime.AllObjects.First(o => o.name == "InGamePanel");
+		balls.runsText = Kit.Obj("VirtualPlayerRuns", gamePanel.transform, new Vector3(7f, 4.2f, 0f), false).AddComponent<Text>();
 
 		// Boards line the top and bottom edges (x from -4.9 to the right edge) and the right edge (y from -4.3 to 4.3),
 		// so every shot the bat can play (within 60 degrees of straight) first crosses exactly one of them.
@@ -57,7 +59,7 @@ public static class OpponentWorld
 			top[i] = Board("VPBoardTop" + edgeRuns[i], layer, new Vector3(x, 4.6f, Z), width / Kit.PX, BoardPx, edgeRuns[i], number);
 			bottom[i] = Board("VPBoardBottom" + edgeRuns[i], layer, new Vector3(x, -4.6f, Z), width / Kit.PX, BoardPx, edgeRuns[i], number);
 		}
-		int[] rightRuns = { 4, 6, 4 };
+		int[] rightRuns = { 2, 4, 2 };
 		for (int i = 0; i < 3; i++)
 			Board("VPBoardRight" + i, layer, new Vector3(8.5f, 2.8667f * (1 - i), Z), BoardPx, 2.8667f / Kit.PX, rightRuns[i], number);
 

@@ -65,7 +65,7 @@ public static class PlayerWorld
 		wicket.AddComponent<WicketPoint>().image = wicket.GetComponent<Image>();
 		gm.wicketPoint = wicket;
 
-		GameObject cash = Kit.Ui("CashPack", px, new Vector3(6f, 0f, 0), 60, 60, false);
+		GameObject cash = Kit.Ui("CashPack", px, new Vector3(6f, -2f, 0), 60, 60, false);
 		cash.AddComponent<BoxCollider>().isTrigger = true;
 		PowerUp powerUp = cash.AddComponent<PowerUp>();
 		powerUp.powerUpType = GameManager.PowerUpType.POWERUP_CASHPACK;

@@ -82,13 +82,15 @@ public static class Program
 		string[] names = (target ?? "").Split('.');
 		Component c = EngineRuntime.AllObjects.Where(o => o.activeInHierarchy)
 			.SelectMany(o => o.GetComponents<Component>()).FirstOrDefault(x => x.GetType().Name == names[0]);
-		MethodInfo m = c == null || names.Length < 2 ? null : c.GetType().GetMethods().FirstOrDefault(x => x.Name == names[1] && x.GetParameters().Length == (arg == null ? 0 : 1));
+		int given = arg == null ? 0 : 1;
+		MethodInfo m = c == null || names.Length < 2 ? null : c.GetType().GetMethods().FirstOrDefault(x => x.Name == names[1]
+			&& x.GetParameters().Length >= given && x.GetParameters().Skip(given).All(p => p.IsOptional));
 		if (m == null)
 		{
 			Console.WriteLine("nothing active answers " + target);
 			return;
 		}
-		object[] values = arg == null ? new object[0] : new[] { Convert.ChangeType(arg, m.GetParameters()[0].ParameterType, CultureInfo.InvariantCulture) };
+		object[] values = m.GetParameters().Select((p, i) => i < given ? Convert.ChangeType(arg, p.ParameterType, CultureInfo.InvariantCulture) : p.DefaultValue).ToArray();
 		try
 		{
 			m.Invoke(c, values);

@@ -18,7 +18,7 @@ public static class Scenes
 	static void BuildSplash()
 	{
 		new GameObject("GoogleAnalytics").AddComponent<GoogleAnalyticsV4>();
-		new GameObject("GeneralManager").AddComponent<GeneralManager>();
+		new GameObject("GeneralManager").AddComponent<GeneralManager>().adPlacement = GeneralManager.AD_PLACEMENT.NONE;
 		new GameObject("AdMob").AddComponent<AdMob>();
 		new GameObject("AudienceNetworkInterstitialAd").AddComponent<AudienceNetworkInterstitialAd>();
 		new GameObject("MissionManager").AddComponent<MissionManager>();

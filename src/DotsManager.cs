@@ -55,10 +55,9 @@ public class DotsManager : MonoBehaviour {
 			break;
 		case GeneralManager.GameMode.GAMEMODE_CHALLENGES:
 			ScoreManager.instance.wicketsDownSinceChallengeStarted++;
+			ScoreManager.instance.UpdateOversOnScoreboard ();
 			if (ScoreManager.instance.wicketsDownSinceChallengeStarted >= ChallengeManager.instance.currentChallengeWickets) {
 				getOneFreeWicketPanel.SetActive (true);
-			} else {
-				ScoreManager.instance.UpdateOversOnScoreboard ();
 			}
 			break;
 		default:

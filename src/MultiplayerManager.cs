@@ -175,6 +175,7 @@ public class MultiplayerManager : MonoBehaviour, RealTimeMultiplayerListener {
 
 	public void HideMultiplayerReleatedObjects () {
 		multiplayerObjects.SetActive (false);
+		OpponentBallManager.instance.runsText.gameObject.SetActive (false);
 	}
 
 	public bool IsPlayingAnyShot () {

@@ -3,8 +3,8 @@ using System.Collections;
 using UnityEngine.UI;
 
 /// <summary>
-/// Bowls to the virtual player on its own side while a match against it runs; its boards
-/// (ScoreBoardForOpponent) score the hits into MultiplayerManager.opponentLevelScore.
+/// Bowls to the virtual player on its own side while the player's innings runs in a match against
+/// it; its boards (ScoreBoardForOpponent) score the hits into MultiplayerManager.opponentLevelScore.
 /// </summary>
 public class OpponentBallManager : MonoBehaviour {
 
@@ -24,9 +24,9 @@ public class OpponentBallManager : MonoBehaviour {
 	public Text runsAnimationText;
 	public Transform bowlingPoint;
 	public Transform stumps;
-	public float bowlingSpeed = 10f;
+	public float bowlingSpeed = 12f;
 	public float hitSpeed = 14f;
-	public int cleanBoldPercent = 20;
+	public int cleanBoldPercent = 25;
 
 	private float nextBallTime;
 
@@ -38,7 +38,8 @@ public class OpponentBallManager : MonoBehaviour {
 		return GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER
 			&& !MultiplayerManager.instance.isRealTimeMultiplayerOn
 			&& MultiplayerManager.instance.multiplayerObjects.activeInHierarchy
-			&& !GameManager.instance.isGamePaused;
+			&& !GameManager.instance.isGamePaused
+			&& !DotsManager.instance.isThisFirstClick && !DotsManager.instance.isGameOver;
 	}
 
 	void Update () {
@@ -62,9 +63,11 @@ public class OpponentBallManager : MonoBehaviour {
 	public void ResetForMatch () {
 		StopAllCoroutines ();
 		runsText.text = "0";
+		runsText.gameObject.SetActive (true);
 		runsAnimationText.gameObject.SetActive (false);
 		opponentBall.transform.position = bowlingPoint.position;
 		DeliveryOver ();
+		nextBallTime = 0.5f;
 	}
 
 	public void ShowRunTextAnimation (int runs) {
