@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
-using GooglePlayGames;
 using UnityEngine;
 using Xunit;
 
@@ -35,7 +34,6 @@ public abstract class GameTest : IDisposable
 	{
 		EngineRuntime.Reset();
 		PlayerPrefs.Reload();
-		PlayGamesPlatform.Instance.SignOut();
 		UnityEngine.Random.InitState(7);
 		Program.Start();
 		Wait(5.5f);
@@ -61,6 +59,19 @@ public abstract class GameTest : IDisposable
 			if (go.name == name)
 				return go;
 		return null;
+	}
+
+	protected static bool IsActive(string name) => Find(name).activeSelf;
+
+	// What the action prints to standard output, where the SDK stand-ins (Facebook, leaderboards) print.
+	protected static string Printed(Action action)
+	{
+		TextWriter console = Console.Out;
+		var printed = new StringWriter();
+		Console.SetOut(printed);
+		try { action(); }
+		finally { Console.SetOut(console); }
+		return printed.ToString();
 	}
 
 	// Closes the first launch's daily bonus screen.

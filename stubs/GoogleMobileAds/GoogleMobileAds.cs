@@ -86,13 +86,13 @@ namespace GoogleMobileAds.Api
 
 	public class RewardBasedVideoAd
 	{
-		public static RewardBasedVideoAd Instance { get; } = new RewardBasedVideoAd();
+		public static RewardBasedVideoAd Instance { get; internal set; } = new RewardBasedVideoAd();
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdStarted, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		public event EventHandler<Reward> OnAdRewarded;
 		bool loaded;
 
-		RewardBasedVideoAd() { }
+		internal RewardBasedVideoAd() { }
 
 		public void LoadAd(AdRequest request, string adUnitId)
 		{
@@ -117,7 +117,7 @@ namespace GoogleMobileAds.Api
 
 	public class BannerView
 	{
-		static readonly HashSet<BannerView> showing = new HashSet<BannerView>();
+		internal static readonly HashSet<BannerView> showing = new HashSet<BannerView>();
 		public static bool AnyBannerShowing => showing.Count > 0;
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;

@@ -10,11 +10,11 @@ namespace GooglePlayGames
 {
 	public class PlayGamesPlatform : Local
 	{
-		public static PlayGamesPlatform Instance { get; } = new PlayGamesPlatform();
+		public static PlayGamesPlatform Instance { get; internal set; } = new PlayGamesPlatform();
 		public static bool DebugLogEnabled { get; set; }
 		public IRealTimeMultiplayerClient RealTime { get; }
 
-		PlayGamesPlatform() { RealTime = new RealTimeClient(localUser); }
+		internal PlayGamesPlatform() { RealTime = new RealTimeClient(localUser); }
 
 		public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
 

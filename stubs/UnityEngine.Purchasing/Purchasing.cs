@@ -80,6 +80,8 @@ namespace UnityEngine.Purchasing
 		{
 			Product product = products.all.First(p => p.definition.id == productId);
 			product.metadata = metadata;
+			// The listener reads product details at initialization, so the store hands it the test's details again first.
+			listener.OnInitialized(this, this);
 			listener.ProcessPurchase(new PurchaseEventArgs(product));
 		}
 

@@ -112,6 +112,12 @@ namespace UnityEngine
 			Time.frameCount = 0;
 			Time.timeScale = 1;
 			Time.deltaTime = 1f / 60f;
+			// A reset is a fresh start of the program, so the SDK stand-ins' process-wide state goes too.
+			GoogleMobileAds.Api.RewardBasedVideoAd.Instance = new GoogleMobileAds.Api.RewardBasedVideoAd();
+			GoogleMobileAds.Api.BannerView.showing.Clear();
+			GooglePlayGames.PlayGamesPlatform.Instance = new GooglePlayGames.PlayGamesPlatform();
+			Social.Active = new SocialPlatforms.Local();
+			GoogleAnalyticsV4.Events.Clear();
 		}
 
 		// ---- life cycle ----
