@@ -81,7 +81,7 @@ public static class Scenes
 		menu.gamePanel = Panel("InGamePanel", false);
 		InGamePanel inGame = menu.gamePanel.AddComponent<InGamePanel>();
 		menu.pauseMenuPanel = Panel("PauseMenuPanel", false);
-		menu.pauseMenuPanel.AddComponent<PauseMenuPanelInit>();
+		PauseMenuPanelInit pause = menu.pauseMenuPanel.AddComponent<PauseMenuPanelInit>();
 		menu.gamePanel.AddComponent<InGame>().pauseMenulPanel = menu.pauseMenuPanel;
 		menu.revivePanel = Panel("RevivePanel", false);
 		RevivePanel revive = menu.revivePanel.AddComponent<RevivePanel>();
@@ -141,6 +141,12 @@ public static class Scenes
 		gameOver.gamePanel = missionResult.gamePanel = challengeResult.gamePanel = multiplayerResult.gamePanel = menu.gamePanel;
 		missionResult.challengeScreenPanel = menu.missionScreenPanel;
 		challengeResult.challengeScreenPanel = menu.challengeScreenPanel;
+
+		PlaceFields(sound, managers, "music");
+		sound.musicMainMenuAudiosSource.loop = sound.musicInGameAudiosSource.loop = true;
+		PlaceFields(pause, menu.pauseMenuPanel, "myGameButton", "moreGamesButton");
+		pause.myGameButton.SetActive(true);
+		pause.moreGamesButton.SetActive(true);
 
 		// The in-game screen: scoreboards per mode, counters, notifications, power-up bars.
 		inGame.cam = cam;

@@ -3,13 +3,18 @@ namespace UnityEngine
 {
 	public class AudioSource : Behaviour
 	{
-		public bool isPlaying { get; private set; }
+		// Without clips every sound is a blank one of this length; a looping source plays until stopped.
+		const float ClipLength = 0.5f;
+		bool playing;
+		float endTime;
+
+		public bool isPlaying => playing && (loop || Time.time < endTime);
 		public float volume { get; set; } = 1f;
 		public bool loop { get; set; }
 		public int playCount;
 
-		public void Play() { isPlaying = true; playCount++; }
-		public void Stop() { isPlaying = false; }
-		public void Pause() { isPlaying = false; }
+		public void Play() { playing = true; endTime = Time.time + ClipLength; playCount++; }
+		public void Stop() { playing = false; }
+		public void Pause() { playing = false; }
 	}
 }
