@@ -59,7 +59,10 @@ public class Ball : MonoBehaviour {
 	}
 
 	public void UserOut () {
-		// No board scores after the batsman is out.
+		// The out ends a hit ball's delivery (a bowled one has ended already), and no board scores after it.
+		if (ballState == BallManager.BallState.MOVING_AFTER_HIT) {
+			EndDelivery ();
+		}
 		BallManager.instance.isRunsUpdatedForCurrentBall = true;
 		SoundManager.instance.PlayOutSound ();
 		DotsManager.instance.ShowRevive ();
