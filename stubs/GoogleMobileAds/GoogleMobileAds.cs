@@ -9,12 +9,14 @@ namespace GoogleMobileAds.Api
 	{
 		public static void Initialize(string appId) { Debug.Log("[Ads] initialize " + appId); }
 
-		// The SDK's error message for a request that is not filled, or null when it is filled.
-		internal static string LoadError()
+		// Answers a load request at once: filled, or failed with the SDK's message when offline or with no fill.
+		internal static bool Load(object ad, EventHandler<EventArgs> onLoaded, EventHandler<AdFailedToLoadEventArgs> onFailed)
 		{
-			if (Application.internetReachability == NetworkReachability.NotReachable) return "Network Error";
-			if (Environment.GetEnvironmentVariable("STUB_ADS_NO_FILL") == "1") return "No fill";
-			return null;
+			string error = Application.internetReachability == NetworkReachability.NotReachable ? "Network Error"
+				: Environment.GetEnvironmentVariable("STUB_ADS_NO_FILL") == "1" ? "No fill" : null;
+			if (error == null) onLoaded?.Invoke(ad, EventArgs.Empty);
+			else onFailed?.Invoke(ad, new AdFailedToLoadEventArgs { Message = error });
+			return error == null;
 		}
 	}
 
@@ -62,13 +64,7 @@ namespace GoogleMobileAds.Api
 
 		public InterstitialAd(string adUnitId) { }
 
-		public void LoadAd(AdRequest request)
-		{
-			string error = MobileAds.LoadError();
-			loaded = error == null;
-			if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
-		}
+		public void LoadAd(AdRequest request) { loaded = MobileAds.Load(this, OnAdLoaded, OnAdFailedToLoad); }
 
 		public bool IsLoaded() => loaded;
 
@@ -94,13 +90,7 @@ namespace GoogleMobileAds.Api
 
 		internal RewardBasedVideoAd() { }
 
-		public void LoadAd(AdRequest request, string adUnitId)
-		{
-			string error = MobileAds.LoadError();
-			loaded = error == null;
-			if (loaded) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
-		}
+		public void LoadAd(AdRequest request, string adUnitId) { loaded = MobileAds.Load(this, OnAdLoaded, OnAdFailedToLoad); }
 
 		public bool IsLoaded() => loaded;
 
@@ -126,12 +116,7 @@ namespace GoogleMobileAds.Api
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.position = position; }
 
-		public void LoadAd(AdRequest request)
-		{
-			string error = MobileAds.LoadError();
-			if (error == null) OnAdLoaded?.Invoke(this, EventArgs.Empty);
-			else OnAdFailedToLoad?.Invoke(this, new AdFailedToLoadEventArgs { Message = error });
-		}
+		public void LoadAd(AdRequest request) { MobileAds.Load(this, OnAdLoaded, OnAdFailedToLoad); }
 
 		public void Show() => SetShowing(true);
 		public void Hide() => SetShowing(false);
