@@ -11,12 +11,10 @@ namespace GooglePlayGames
 	public class PlayGamesPlatform : Local
 	{
 		public static PlayGamesPlatform Instance { get; internal set; } = new PlayGamesPlatform();
-		public static bool DebugLogEnabled { get; set; }
 		public IRealTimeMultiplayerClient RealTime { get; }
 
 		internal PlayGamesPlatform() { RealTime = new RealTimeClient(localUser); }
 
-		public static void InitializeInstance(PlayGamesClientConfiguration configuration) { }
 
 		public static PlayGamesPlatform Activate()
 		{

@@ -8,7 +8,6 @@ namespace UnityEngine
 		public static bool Quiet;
 
 		public static void Log(object message) => Write("Log", message, LogType.Log);
-		public static void LogWarning(object message) => Write("Warning", message, LogType.Warning);
 		public static void LogError(object message) => Write("Error", message, LogType.Error);
 
 		static void Write(string label, object message, LogType type)

@@ -20,10 +20,7 @@ namespace UnityEngine
 		static readonly List<KeyCode> queuedKeys = new List<KeyCode>(), frameKeys = new List<KeyCode>();
 
 		public static Touch[] touches => frameTouches.ToArray();
-		public static int touchCount => frameTouches.Count;
-		public static bool GetKeyDown(KeyCode key) => frameKeys.Contains(key);
 		public static bool GetKeyUp(KeyCode key) => frameKeys.Contains(key);
-		public static bool GetMouseButtonDown(int button) => button == 0 && (frameTouches.Count > 0 || frameKeys.Contains(KeyCode.Mouse0));
 
 		internal static void QueueTouch(Vector2 pos) =>
 			queuedTouches.Add(new Touch { position = pos, phase = TouchPhase.Began, fingerId = queuedTouches.Count });

@@ -4,7 +4,6 @@ using System;
 namespace UnityEngine
 {
 	[AttributeUsage(AttributeTargets.Field)] public class HideInInspector : Attribute { }
-	[AttributeUsage(AttributeTargets.Field)] public class SerializeField : Attribute { }
 
 	public class GUITexture : Behaviour { }
 
@@ -45,10 +44,8 @@ namespace UnityEngine.EventSystems
 
 namespace UnityEngine.SceneManagement
 {
-	public static class SceneManager
-	{
-		public static void LoadScene(string sceneName) => Application.LoadLevel(sceneName);
-	}
+	// Only so that `using UnityEngine.SceneManagement;` in TeamSelectionManager.cs compiles.
+	internal static class SceneManager { }
 }
 
 namespace UnityEngine.Advertisements

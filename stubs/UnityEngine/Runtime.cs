@@ -23,7 +23,6 @@ namespace UnityEngine
 		public static bool Building { get; private set; }
 		public static bool QuitRequested { get; set; }
 		public static List<string> OpenedUrls { get; } = new List<string>();
-		public static int FrameCount => Time.frameCount;
 		public static IEnumerable<GameObject> AllObjects => objects.ToArray();
 
 		public static void RegisterScene(string name, Action build) => scenes[name] = build;

@@ -24,7 +24,6 @@ namespace UnityEngine.UI
 
 	public class Selectable : Behaviour
 	{
-		public bool interactable { get; set; } = true;
 	}
 
 	public class Button : Selectable { }
