@@ -114,8 +114,8 @@ public static class Program
 			if (!panel.gameObject.activeInHierarchy || (panel.name == "MyAdView" && !panel.GetComponent<Image>().enabled))
 				continue;
 			s.AppendLine("[" + panel.name + "]");
-			foreach (Text t in Texts(panel))
-				s.AppendLine("  " + t.name + ": " + t.text);
+			foreach (string line in Visible(panel))
+				s.AppendLine("  " + line);
 		}
 		GameObject world = EngineRuntime.AllObjects.FirstOrDefault(o => o.name == "InGame3DObjects");
 		if (world != null && world.activeInHierarchy)
@@ -129,14 +129,17 @@ public static class Program
 		return s.ToString();
 	}
 
-	static IEnumerable<Text> Texts(Transform t)
+	// The visible texts and sliders under t, as "name: value".
+	static IEnumerable<string> Visible(Transform t)
 	{
 		foreach (Text text in t.GetComponents<Text>())
 			if (text.enabled && !string.IsNullOrEmpty(text.text))
-				yield return text;
+				yield return text.name + ": " + text.text;
+		foreach (Slider slider in t.GetComponents<Slider>())
+			yield return slider.name + ": " + slider.value.ToString("0.00", CultureInfo.InvariantCulture);
 		for (int i = 0; i < t.childCount; i++)
 			if (t.GetChild(i).gameObject.activeSelf)
-				foreach (Text text in Texts(t.GetChild(i)))
-					yield return text;
+				foreach (string line in Visible(t.GetChild(i)))
+					yield return line;
 	}
 }

@@ -281,6 +281,9 @@ namespace UnityEngine
 
 		static void RunCoroutines(bool endPhase)
 		{
+			// A download takes real time: while one is awaited, frames go no faster than real time.
+			if (!endPhase && coroutines.Any(c => !c.done && c.wait is WWW www && !www.isDone))
+				System.Threading.Thread.Sleep(16);
 			endOfFrame = endPhase;
 			foreach (Coroutine c in coroutines.ToArray())
 				if (Ready(c, endPhase)) Advance(c);
