@@ -18,6 +18,7 @@ public static class Scenes
 	static void BuildSplash()
 	{
 		new GameObject("GoogleAnalytics").AddComponent<GoogleAnalyticsV4>();
+		// No launch ad is shown here, so the scene leaves no ad placement pending.
 		new GameObject("GeneralManager").AddComponent<GeneralManager>().adPlacement = GeneralManager.AD_PLACEMENT.NONE;
 		new GameObject("AdMob").AddComponent<AdMob>();
 		new GameObject("AudienceNetworkInterstitialAd").AddComponent<AudienceNetworkInterstitialAd>();
@@ -69,6 +70,7 @@ public static class Scenes
 		MissionScreenPanel missionScreen = menu.missionScreenPanel.AddComponent<MissionScreenPanel>();
 		menu.challengeScreenPanel = Panel("ChallengeScreenPanel", false);
 		ChallengeScreenPanel challengeScreen = menu.challengeScreenPanel.AddComponent<ChallengeScreenPanel>();
+		// MainMenu names the one bet screen twice (betCashPanel for the back key).
 		menu.betScreenPanel = menu.betCashPanel = Panel("BetScreenPanel", false);
 		GameObject opponentSelection = Panel("OpponentSelectionPanel", false);
 		OpponentSelection selection = opponentSelection.AddComponent<OpponentSelection>();
