@@ -29,11 +29,9 @@ namespace Facebook.Unity
 
 	public static class FB
 	{
-		public static bool IsInitialized { get; private set; }
 
 		public static void Init(InitDelegate onInitComplete = null, HideUnityDelegate onHideUnity = null)
 		{
-			IsInitialized = true;
 			onInitComplete?.Invoke();
 		}
 

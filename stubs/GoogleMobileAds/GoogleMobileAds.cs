@@ -111,7 +111,6 @@ namespace GoogleMobileAds.Api
 		public static bool AnyBannerShowing => showing.Count > 0;
 		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
-		public bool IsShowing { get; private set; }
 		readonly AdPosition position;
 
 		public BannerView(string adUnitId, AdSize adSize, AdPosition position) { this.position = position; }
@@ -124,7 +123,6 @@ namespace GoogleMobileAds.Api
 
 		void SetShowing(bool value)
 		{
-			IsShowing = value;
 			if (value) showing.Add(this); else showing.Remove(this);
 			Debug.Log("[Ads] banner " + position + " showing: " + value);
 		}

@@ -25,7 +25,6 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 		void LeaveRoom();
 		Participant GetSelf();
 		List<Participant> GetConnectedParticipants();
-		bool IsRoomConnected();
 	}
 
 	public class Player : UserProfile
@@ -38,14 +37,12 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 		public string DisplayName { get; }
 		public string ParticipantId { get; }
 		public Player Player { get; }
-		public bool IsConnectedToRoom { get; }
 
-		public Participant(string displayName, string participantId, Player player, bool isConnectedToRoom)
+		public Participant(string displayName, string participantId, Player player)
 		{
 			DisplayName = displayName;
 			ParticipantId = participantId;
 			Player = player;
-			IsConnectedToRoom = isConnectedToRoom;
 		}
 	}
 
@@ -80,7 +77,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 			left?.OnLeftRoom();
 		}
 
-		public Participant GetSelf() => new Participant(user.userName, "p_1", new Player(user.userName, user.id, user.image), true);
+		public Participant GetSelf() => new Participant(user.userName, "p_1", new Player(user.userName, user.id, user.image));
 
 		public List<Participant> GetConnectedParticipants()
 		{
@@ -90,11 +87,9 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 			return all;
 		}
 
-		public bool IsRoomConnected() => listener != null && peer != null;
-
 		public void ConnectTestPeer(string displayName)
 		{
-			peer = new Participant(displayName, "p_2", new Player(displayName, "player-2", null), true);
+			peer = new Participant(displayName, "p_2", new Player(displayName, "player-2", null));
 			listener.OnPeersConnected(new[] { peer.ParticipantId });
 			listener.OnRoomConnected(true);
 		}

@@ -15,7 +15,6 @@ namespace UnityEngine
 		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
-		public bool CompareTag(string t) => gameObject.CompareTag(t);
 	}
 
 	public class Behaviour : Component
