@@ -69,6 +69,7 @@ public class DailyBonusManager : MonoBehaviour
         else if (difference.Days > PlayerPrefs.GetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0))
         {
             PlayerPrefs.SetString("LaunchDateAndTime", currentDateAndTime.ToString());
+            launchDateAndTime = currentDateAndTime;
             PlayerPrefs.SetInt("DAY_NUM", 1);
             PlayerPrefs.SetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0);
             getItButtonA.SetActive(true);

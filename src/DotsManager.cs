@@ -71,6 +71,7 @@ public class DotsManager : MonoBehaviour {
 			return;
 		}
 		isGameOver = true;
+		GameManager.instance.isGamePaused = true;
 		InputManager.instance.enableInputTaking = false;
 		pauseButton.SetActive (false);
 		MissionManager.instance.numOfGamesPlayed++;

@@ -290,9 +290,9 @@ public class GameManager : MonoBehaviour
 	IEnumerator UpdateChaseObjectCoroutine(){
 		Debug.Log ("UpdateChaseObject");
 		chaseObject.SetActive(true);
-		// Without Play Games the rival is the player's own endless-mode best; with no best yet
-		// there is nothing to chase and the panel is hidden.
-		if (!MultiplayerManager.instance.IsGPGSReadyToUse()) {
+		// Without Play Games (or with no rival loaded) the rival is the player's own endless-mode
+		// best; with no best yet there is nothing to chase and the panel is hidden.
+		if (!MultiplayerManager.instance.IsGPGSReadyToUse() || GPGSusers.Count == 0) {
 			if (PlayerPrefs.GetInt ("EndlessModeBestRuns", 0) == 0) {
 				chaseObject.SetActive(false);
 				yield break;
@@ -303,7 +303,6 @@ public class GameManager : MonoBehaviour
 			// Shows runs still needed, which turns negative once the target is passed.
 			scoreToBeChasedText.text = (instance.scoreToBeChased - ScoreManager.instance.levelRuns).ToString ();
 		} else if (MultiplayerManager.instance.IsGPGSReadyToUse()) {
-			// Needs at least one entry in GPGSusers, or GetNextGPGSUser throws.
 			UserProfile 	up = GetNextGPGSUser();
 			chasePersonName.text = up.iUserProfile.userName;
 			scoreToBeChased = up.score;

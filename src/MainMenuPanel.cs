@@ -63,14 +63,18 @@ public class MainMenuPanel : MonoBehaviour
     /// <summary>
     /// Returns true on first launch, with no stored launch time, or whenever at least
     /// LAST_BONUS_REWARDED_DAY_NUMBER whole days have passed since the stored launch. For example,
-    /// a launch 3 days ago with a stored value of 2 gives true. Only a smaller day count gives
-    /// false.
+    /// a launch 3 days ago with a stored value of 2 gives true. A smaller day count, or the bonus
+    /// limit being over (IS_DAILY_BONUS_LIMIT_OVER), gives false.
     /// </summary>
     public bool ShouldDailyBonusShown()
     {
         if (PlayerPrefs.HasKey("LaunchDateAndTime") == false)
         {
             return true;
+        }
+        if (PlayerPrefs.GetInt("IS_DAILY_BONUS_LIMIT_OVER", 0) == 1)
+        {
+            return false;
         }
 
         DateTime cTime = DateTime.Now;

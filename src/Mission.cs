@@ -78,8 +78,9 @@ public class Mission
 
 	/// <summary>
 	/// Moves the stored goal one step further and returns it, or returns -1 once it would pass
-	/// missionMaxGoal; in that case the stored goal is left unchanged. The first call yields
-	/// missionMinGoal, because the default is offset by one step.
+	/// missionMaxGoal (a rising goal) or missionMinGoal (a falling goal); in that case the stored
+	/// goal is left unchanged. The first call yields missionMinGoal for a rising goal and
+	/// missionMaxGoal for a falling one, because the default is offset by one step.
 	/// </summary>
 	public int UpdateMissionGoal()
 	{
@@ -96,13 +97,12 @@ public class Mission
 		}
 		else if (id.Equals("SCORE_50_IN_X_BALLS"))
 		{
-			// The balls-per-score goals fall, by 4 here and by 7 below, so goal <= missionMaxGoal
-			// never stops them.
-			goal = PlayerPrefs.GetInt(id + "CURRENT_GOAL", missionMinGoal + 4) - 4;
+			// The balls-per-score goals fall from missionMaxGoal, by 4 here and by 7 below.
+			goal = PlayerPrefs.GetInt(id + "CURRENT_GOAL", missionMaxGoal + 4) - 4;
 		}
 		else if (id.Equals("SCORE_100_IN_X_BALLS"))
 		{
-			goal = PlayerPrefs.GetInt(id + "CURRENT_GOAL", missionMinGoal + 7) - 7;
+			goal = PlayerPrefs.GetInt(id + "CURRENT_GOAL", missionMaxGoal + 7) - 7;
 		}
 		else
 		{
@@ -110,7 +110,7 @@ public class Mission
 		}
 		
 
-		if (goal <= missionMaxGoal)
+		if (goal >= missionMinGoal && goal <= missionMaxGoal)
 		{
 			PlayerPrefs.SetInt(id + "CURRENT_GOAL", goal);
 			return goal;

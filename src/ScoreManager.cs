@@ -132,8 +132,7 @@ public class ScoreManager : MonoBehaviour
             Challenge_myTeamTitleText.text = ChallengeManager.instance.GetTeamName(TeamSelectionManager.instance.currentTeam);
             Challenge_opponentTeamTitleText.text = ChallengeManager.instance.GetTeamName(ChallengeManager.instance.opponentTeam);
 
-            // Shows balls remaining; it goes negative once more balls are played than the
-            // challenge allows.
+            // Shows balls remaining; the game ends when it reaches 0.
             Challenge_ballsNumText.text = (ChallengeManager.instance.currentChallengeBalls - numOfBallPlayedinSession).ToString();
 
             // Score as runs/wickets: base values from the challenge screen plus this session's
@@ -145,9 +144,8 @@ public class ScoreManager : MonoBehaviour
             // infinity or NaN.
             challengeProgressSlider.value = (float)levelRuns / (float)ChallengeManager.instance.currentChallengeRuns;
 
-			// Game over only after balls played exceed the limit and the challenge is not already
-			// done.
-			if(numOfBallPlayedinSession > ChallengeManager.instance.currentChallengeBalls){
+			// Game over once the last ball has been played, unless the challenge is already done.
+			if(numOfBallPlayedinSession >= ChallengeManager.instance.currentChallengeBalls){
 				if(!ChallengeManager.instance.isChallengeDone){
 					ChallengeManager.instance.isChallengeDone = false;
 					DotsManager.instance.GameOver();

@@ -143,13 +143,14 @@ public class GameplayMissionChallengeTests : GameplayTest
 	}
 
 	[Fact]
-	public void MissionGoalsStepByKindUpToTheirMaximum()
+	public void MissionGoalsStepByKindAndStopAtTheirLimit()
 	{
 		int[] Steps(string id, int n) => Enumerable.Range(0, n).Select(_ => MissionOf(id).UpdateMissionGoal()).ToArray();
 		Assert.Equal(new[] { 30, 40, 50 }, Steps("SCORE_X_RUNS_IN_A_GAME", 3));
 		Assert.Equal(new[] { 100, 110 }, Steps("SCORE_X_RUNS_TOTAL", 2));
-		Assert.Equal(new[] { 48, 44 }, Steps("SCORE_50_IN_X_BALLS", 2));
-		Assert.Equal(new[] { 84, 77 }, Steps("SCORE_100_IN_X_BALLS", 2));
+		Assert.Equal(new[] { 48, 44, 40, 36, 32, 28, 24, 20, 16, 12, -1 }, Steps("SCORE_50_IN_X_BALLS", 11));
+		Assert.Equal(12, MissionOf("SCORE_50_IN_X_BALLS").GetCurrentMissionGoal());
+		Assert.Equal(new[] { 84, 77, 70, 63, 56, 49, 42, 35, 28, 21, -1 }, Steps("SCORE_100_IN_X_BALLS", 11));
 		Assert.Equal(new[] { 2, 3, 4, 5, 6, -1 }, Steps("GET_X_SIX_IN_A_ROW", 6));
 		Assert.Equal(6, MissionOf("GET_X_SIX_IN_A_ROW").GetCurrentMissionGoal());
 	}
@@ -172,6 +173,7 @@ public class GameplayMissionChallengeTests : GameplayTest
 	public void ProgressAndCompletionFollowEachMissionType()
 	{
 		Missions.activeMission = MissionOf("SCORE_50_IN_X_BALLS");
+		Missions.activeMission.UpdateMissionGoal();
 		Score.levelRuns = 50;
 		Score.numOfBallPlayedinSession = 49;
 		Assert.Equal(100f, Missions.GetProgressInPrecentage());
@@ -281,9 +283,8 @@ public class GameplayMissionChallengeTests : GameplayTest
 		Assert.Equal("CHALLENGE NOT COMPLETED", ChallengeResult.completionStatusText.text);
 		Assert.Equal("Cash Rewarded:0", ChallengeResult.CashEarnedText.text);
 		Assert.Equal(0, Cash);
-		// ScoreManager ends it once the balls played pass the challenge's balls.
-		Assert.Equal(Challenge.currentChallengeBalls + 1, Score.numOfBallPlayedinSession);
-		Assert.Equal("-1", Score.Challenge_ballsNumText.text);
+		Assert.Equal(Challenge.currentChallengeBalls, Score.numOfBallPlayedinSession);
+		Assert.Equal("0", Score.Challenge_ballsNumText.text);
 	}
 
 	[Fact]

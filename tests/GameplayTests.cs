@@ -222,9 +222,12 @@ public class GameplayTests : GameplayTest
 	public void PlayAgainShowsAnAdAsksForARatingAndStartsANewGameWithoutTutorial()
 	{
 		PlayerPrefs.SetInt("GamePlayCounter", 2);
+		PlayerPrefs.SetInt("POWER_UP_SPRING_BAT_COUNT", 1);
 		StartEndless();
+		Do("call InGamePanel.PowerUpSpringBatPressed");
 		LetBallBowl();
-		Do("call RevivePanel.ReviveCancelPressed", "wait 20");
+		Do("call RevivePanel.ReviveCancelPressed", "wait 45");
+		Assert.True(Game.isGamePaused);
 		int ads = GoogleMobileAds.Api.InterstitialAd.ShownCount;
 		Do("call GameOverPanel.ShowLoadningOnPlayAgain", "wait 0.1");
 		Assert.Equal(ads + 1, GoogleMobileAds.Api.InterstitialAd.ShownCount);
@@ -236,6 +239,8 @@ public class GameplayTests : GameplayTest
 		Assert.True(Game.countdown_3.activeSelf);
 		Assert.Equal("0", TextOf("Endless_oversNumberText"));
 		Assert.Equal(BallManager.BallState.WAITING_FOR_SPOT, TheBall.ballState);
+		Wait(4.1f);
+		Assert.False(Game.isGamePaused);
 	}
 
 	[Fact]
@@ -287,15 +292,23 @@ public class GameplayTests : GameplayTest
 	}
 
 	[Fact]
-	public void SignedInChaseShowsTheNextRivalFromTheLeaderboard()
+	public void SignedInChaseShowsTheOwnBestThenTheNextRivalFromTheLeaderboard()
 	{
+		PlayerPrefs.SetInt("EndlessModeBestRuns", 7);
 		CloseDailyBonus();
 		Do("call MultiplayerManager.AuthenticateUser");
+		StartEndless();
+		Assert.Equal("You", Game.chasePersonName.text);
+		Assert.Equal("7", Game.scoreToBeChasedText.text);
 		Social.ReportScore(40, "YOUR_LEADERBOARD_ID", ok => { });
 		Do("call MultiplayerManager.AuthenticateUser");
-		StartEndless();
+		while (ScoreManager.instance.levelRuns <= 7)
+		{
+			HitPerfectly();
+			FinishDelivery();
+		}
 		Assert.Equal("Player", Game.chasePersonName.text);
-		Assert.Equal("40", Game.scoreToBeChasedText.text);
+		Assert.Equal((40 - ScoreManager.instance.levelRuns).ToString(), Game.scoreToBeChasedText.text);
 	}
 
 	[Fact]

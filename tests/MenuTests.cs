@@ -50,6 +50,14 @@ public class MenuTests : GameTest
 		Assert.False(Bonus.getItButtonA.activeSelf);
 		Launch();
 		Assert.DoesNotContain("[DailyBonusPanel]", Show());
+		// Past day 8 the limit is over: ten days on, the screen stays shut.
+		PlayerPrefs.SetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 10);
+		PlayerPrefs.SetInt("DAY_NUM", 10);
+		PlayerPrefs.SetInt("IS_DAILY_BONUS_LIMIT_OVER", 1);
+		PlayerPrefs.SetString("LaunchDateAndTime", DateTime.Now.AddDays(-10).AddHours(-1).ToString());
+		Launch();
+		Assert.DoesNotContain("[DailyBonusPanel]", Show());
+		Assert.Empty(errors);
 	}
 
 	[Theory]
@@ -60,7 +68,9 @@ public class MenuTests : GameTest
 		Do("call DailyBonusManager.GetItButtonPressed");
 		PlayerPrefs.SetString("LaunchDateAndTime", DateTime.Now.AddDays(days).ToString());
 		Launch();
-		Assert.Contains("dayNumberA: " + day, Show());
+		string screen = Show();
+		Assert.Contains("dayNumberA: " + day, screen);
+		Assert.Contains("timerTextB: 23:59:", screen);
 		Assert.True(Bonus.getItButtonA.activeSelf);
 		Do("call DailyBonusManager.GetItButtonPressed");
 		Assert.Equal(1000 + reward, Cash);
