@@ -91,7 +91,7 @@ public class GameplayMissionChallengeTests : GameplayTest
 	}
 
 	[Fact]
-	public void MissionScoreboardShowsTheInningsAndTheMissionUntilCompleted()
+	public void CompletedMissionShowsOnTheScoreboardPays500AndTheNextVisitDrawsTheNextMission()
 	{
 		CompleteAMission();
 		Assert.True(Missions.isActiveMissionCompleted);
@@ -102,12 +102,6 @@ public class GameplayMissionChallengeTests : GameplayTest
 		Assert.Equal(Score.numOfFours.ToString(), Score.Missions_foursNumberText.text);
 		Assert.Equal("0." + Score.numOfBallPlayedinSession, Score.Missions_oversNumberText.text);
 		Assert.Equal(1f, Score.missionProgressSlider.value, 2);
-	}
-
-	[Fact]
-	public void CompletedMissionPays500AndTheNextVisitDrawsTheNextMission()
-	{
-		CompleteAMission();
 		string done = MissionId;
 		int cash = Cash, total = Pref("TotalScore");
 		LetBallBowl();

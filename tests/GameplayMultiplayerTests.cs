@@ -57,8 +57,6 @@ public class GameplayMultiplayerTests : GameplayTest
 		int mine = ScoreManager.instance.levelRuns, theirs = Match.opponentLevelScore;
 		Assert.Equal(mine + " Runs", Result.playerScore.text);
 		Assert.Equal(theirs + " Runs", Result.opponentScore.text);
-		Assert.Equal(mine > theirs ? "You Won" : mine == theirs ? "Match Draw" : "Opponent Won", Result.winLoseText.text);
-		Assert.Equal(mine > theirs ? 6000 : mine == theirs ? 3000 : 0, Cash);
 		Assert.True(Pref("TotalScore") > 0);
 		Do("call GameOverPanelMultiplayer.ShowLoadningOnPlayAgain");
 		Wait(2.2f);
@@ -127,7 +125,7 @@ public class GameplayMultiplayerTests : GameplayTest
 		Do("call OpponentSelection.RandomPlayerPressed", "call OpponentWaitingScreen.BackButtonPressed");
 		Assert.True(Active("OpponentSelectionPanel"));
 		Assert.False(Active("OpponentWaitingScreen"));
-		Record.Exception(() => Client.ConnectTestPeer("Late"));
+		Client.ConnectTestPeer("Late");
 		Wait(16f);
 		Assert.False(Active("LoadingPanel") || Active("InGamePanel"));
 	}

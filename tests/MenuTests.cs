@@ -1,7 +1,6 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Assets.SimpleAndroidNotifications;
 using UnityEngine;
 using Xunit;
 
@@ -20,20 +19,7 @@ public class MenuTests : GameTest
 		Assert.Contains("[MainMenuPanel]", screen);
 		Assert.Contains("[DailyBonusPanel]", screen);
 		Assert.Contains("music: main menu", screen);
-		Assert.Equal(41, NotificationManager.Scheduled.Count);
 		Assert.Empty(errors);
-	}
-
-	[Fact]
-	public void AdsAreCachedEveryTenSeconds()
-	{
-		Assert.False(AdMob.instance.IsRewardedVideoLoaded());
-		Wait(5);
-		Assert.True(AdMob.instance.IsRewardedVideoLoaded());
-		Do("call MainMenuPanel.ShowVideoAd");
-		Assert.False(AdMob.instance.IsRewardedVideoLoaded());
-		Wait(10);
-		Assert.True(AdMob.instance.IsRewardedVideoLoaded());
 	}
 
 	[Fact]

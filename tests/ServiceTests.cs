@@ -9,13 +9,19 @@ using Xunit;
 public class ServiceTests : GameTest
 {
 	[Fact]
-	public void WatchVideoOnMainMenuCredits500OncePerVideo()
+	public void WatchVideoOnMainMenuCredits500OncePerVideoAndAdsAreCachedEveryTenSeconds()
 	{
-		Do("wait 5", "call MainMenuPanel.ShowVideoAd");
-		Assert.Equal(500, Cash);
-		Assert.Contains("genericNotificationtext: 500 cash credited", Show());
+		Assert.False(AdMob.instance.IsRewardedVideoLoaded());
+		Do("wait 5");
+		Assert.True(AdMob.instance.IsRewardedVideoLoaded());
 		Do("call MainMenuPanel.ShowVideoAd");
 		Assert.Equal(500, Cash);
+		Assert.Contains("genericNotificationtext: 500 cash credited", Show());
+		Assert.False(AdMob.instance.IsRewardedVideoLoaded());
+		Do("call MainMenuPanel.ShowVideoAd");
+		Assert.Equal(500, Cash);
+		Wait(10);
+		Assert.True(AdMob.instance.IsRewardedVideoLoaded());
 	}
 
 	[Fact]

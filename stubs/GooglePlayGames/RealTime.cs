@@ -89,6 +89,7 @@ namespace GooglePlayGames.BasicApi.Multiplayer
 
 		public void ConnectTestPeer(string displayName)
 		{
+			if (listener == null) return; // no room is open: a late peer finds none
 			peer = new Participant(displayName, "p_2", new Player(displayName, "player-2", null));
 			listener.OnPeersConnected(new[] { peer.ParticipantId });
 			listener.OnRoomConnected(true);
