@@ -31,7 +31,6 @@ public static class PlayerWorld
 		ball.tag = "PlayerBall";
 		SphereCollider sphere = ball.AddComponent<SphereCollider>();
 		sphere.radius = 0.15f;
-		sphere.isTrigger = true;
 		balls.currentBallLeft = ball.AddComponent<Ball>();
 
 		// Things sized in pixels live under the layer.
@@ -61,12 +60,12 @@ public static class PlayerWorld
 		boards.scoreBoardPanelRight3 = RightPanel("ScoreBoardPanelRight3", px, false, 4, 6, 2, 1, 0);
 
 		GameObject wicket = Kit.Ui("WicketPoint", px, new Vector3(6f, 3f, 0), 60, 60, false);
-		wicket.AddComponent<BoxCollider>().isTrigger = true;
+		wicket.AddComponent<BoxCollider>();
 		wicket.AddComponent<WicketPoint>().image = wicket.GetComponent<Image>();
 		gm.wicketPoint = wicket;
 
 		GameObject cash = Kit.Ui("CashPack", px, new Vector3(6f, -2f, 0), 60, 60, false);
-		cash.AddComponent<BoxCollider>().isTrigger = true;
+		cash.AddComponent<BoxCollider>();
 		PowerUp powerUp = cash.AddComponent<PowerUp>();
 		powerUp.powerUpType = GameManager.PowerUpType.POWERUP_CASHPACK;
 		powerUp.image = cash.GetComponent<Image>();
@@ -99,7 +98,7 @@ public static class PlayerWorld
 	{
 		string label = runs == 0 ? "OUT" : runs.ToString();
 		GameObject go = Kit.Ui("ScoreBoard" + row + label, parent, new Vector3(x, y, 0), width / Kit.PX, height / Kit.PX);
-		go.AddComponent<BoxCollider>().isTrigger = true;
+		go.AddComponent<BoxCollider>();
 		ScoreBoard board = go.AddComponent<ScoreBoard>();
 		board.scoreBoardImage = go.GetComponent<Image>();
 		board.AwardScore = runs;

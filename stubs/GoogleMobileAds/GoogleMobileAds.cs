@@ -42,7 +42,7 @@ namespace GoogleMobileAds.Api
 
 	public enum AdPosition { Top, Bottom }
 
-	public enum Gender { Unknown, Male, Female }
+	public enum Gender { Male }
 
 	public class AdFailedToLoadEventArgs : EventArgs
 	{
@@ -92,8 +92,6 @@ namespace GoogleMobileAds.Api
 
 		public void LoadAd(AdRequest request, string adUnitId) { loaded = MobileAds.Load(this, OnAdLoaded, OnAdFailedToLoad); }
 
-		public bool IsLoaded() => loaded;
-
 		public void Show()
 		{
 			if (!loaded) return;
@@ -109,7 +107,7 @@ namespace GoogleMobileAds.Api
 	{
 		internal static readonly HashSet<BannerView> showing = new HashSet<BannerView>();
 		public static bool AnyBannerShowing => showing.Count > 0;
-		public event EventHandler<EventArgs> OnAdLoaded, OnAdOpening, OnAdClosed, OnAdLeavingApplication;
+		public event EventHandler<EventArgs> OnAdLoaded, OnAdClosed, OnAdLeavingApplication;
 		public event EventHandler<AdFailedToLoadEventArgs> OnAdFailedToLoad;
 		readonly AdPosition position;
 

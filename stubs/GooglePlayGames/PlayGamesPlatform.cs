@@ -27,9 +27,9 @@ namespace GooglePlayGames
 		{
 			bool ok = localUser.authenticated;
 			IScore[] kept = ok && scores.TryGetValue(leaderboardId, out long value)
-				? new IScore[] { new Score { leaderboardID = leaderboardId, userID = localUser.id, value = value } }
+				? new IScore[] { new Score { userID = localUser.id, value = value } }
 				: new IScore[0];
-			callback(new LeaderboardScoreData { Id = leaderboardId, Valid = ok, Scores = kept });
+			callback(new LeaderboardScoreData { Scores = kept });
 		}
 
 		public void SignOut() { ((LocalUser)localUser).SetAuthenticated(false); }
@@ -39,21 +39,11 @@ namespace GooglePlayGames
 namespace GooglePlayGames.BasicApi
 {
 	public enum LeaderboardStart { TopScores, PlayerCentered }
-	public enum LeaderboardCollection { Public, Social }
-	public enum LeaderboardTimeSpan { Daily, Weekly, AllTime }
+	public enum LeaderboardCollection { Public }
+	public enum LeaderboardTimeSpan { AllTime }
 
 	public class LeaderboardScoreData
 	{
-		public string Id { get; internal set; }
-		public bool Valid { get; internal set; }
 		public IScore[] Scores { get; internal set; }
-	}
-
-	public struct PlayGamesClientConfiguration
-	{
-		public class Builder
-		{
-			public PlayGamesClientConfiguration Build() => new PlayGamesClientConfiguration();
-		}
 	}
 }

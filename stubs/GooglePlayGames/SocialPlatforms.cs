@@ -35,7 +35,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IScore
 	{
-		string leaderboardID { get; }
 		string userID { get; }
 		long value { get; }
 	}
@@ -116,7 +115,6 @@ namespace UnityEngine.SocialPlatforms.Impl
 
 	public class Score : IScore
 	{
-		public string leaderboardID { get; set; }
 		public string userID { get; set; }
 		public long value { get; set; }
 	}

@@ -1,11 +1,9 @@
 // Stand-in for the Google Analytics plug-in: events and screens are written to the log.
-using System.Collections.Generic;
 using UnityEngine;
 
 public class GoogleAnalyticsV4 : MonoBehaviour
 {
 	public static GoogleAnalyticsV4 instance;
-	public static readonly List<string> Events = new List<string>();
 
 	void Awake()
 	{
@@ -20,7 +18,6 @@ public class GoogleAnalyticsV4 : MonoBehaviour
 
 	void Log(string line)
 	{
-		Events.Add(line);
 		Debug.Log("[Analytics] " + line);
 	}
 }

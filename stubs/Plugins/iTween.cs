@@ -6,7 +6,7 @@ using UnityEngine;
 
 public class iTween : MonoBehaviour
 {
-	public enum EaseType { linear, easeOutQuad, easeInOutBack, spring, punch }
+	public enum EaseType { linear, easeInOutBack }
 
 	enum Kind { PunchScale, PunchRotation, MoveTo }
 

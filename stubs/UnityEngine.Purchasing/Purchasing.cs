@@ -7,9 +7,9 @@ using UnityEngine.Purchasing.Extension;
 namespace UnityEngine.Purchasing
 {
 	public enum AndroidStore { GooglePlay }
-	public enum ProductType { Consumable, NonConsumable, Subscription }
-	public enum PurchaseProcessingResult { Complete, Pending }
-	public enum PurchaseFailureReason { PurchasingUnavailable, ExistingPurchasePending, ProductUnavailable, SignatureInvalid, UserCancelled, PaymentDeclined, DuplicateTransaction, Unknown }
+	public enum ProductType { Consumable }
+	public enum PurchaseProcessingResult { Complete }
+	public enum PurchaseFailureReason { PaymentDeclined }
 	public enum InitializationFailureReason { PurchasingUnavailable, NoProductsAvailable, AppNotKnown }
 
 	public interface IStoreListener
@@ -98,8 +98,7 @@ namespace UnityEngine.Purchasing
 	public class ProductDefinition
 	{
 		public string id { get; }
-		public ProductType type { get; }
-		public ProductDefinition(string id, ProductType type) { this.id = id; this.type = type; }
+		public ProductDefinition(string id, ProductType type) { this.id = id; }
 	}
 
 	public class ProductMetadata

@@ -10,7 +10,7 @@ namespace UnityEngine.Purchasing.Security
 		string transactionID { get; }
 	}
 
-	public enum GooglePurchaseState { Purchased, Cancelled, Refunded }
+	public enum GooglePurchaseState { }
 
 	public class GooglePlayReceipt : IPurchaseReceipt
 	{

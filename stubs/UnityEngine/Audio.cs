@@ -15,6 +15,5 @@ namespace UnityEngine
 
 		public void Play() { playing = true; endTime = Time.time + ClipLength; playCount++; }
 		public void Stop() { playing = false; }
-		public void Pause() { playing = false; }
 	}
 }

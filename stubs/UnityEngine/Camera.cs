@@ -6,21 +6,5 @@ namespace UnityEngine
 		public float orthographicSize { get; set; } = 5f;
 		public int pixelWidth => Screen.width;
 		public int pixelHeight => Screen.height;
-
-		// The first camera tagged "MainCamera", else the first camera.
-		public static Camera main
-		{
-			get
-			{
-				Camera first = null;
-				foreach (GameObject go in EngineRuntime.objects)
-				{
-					Camera c = go.GetComponent<Camera>();
-					if (c != null && go.CompareTag("MainCamera")) return c;
-					first ??= c;
-				}
-				return first;
-			}
-		}
 	}
 }

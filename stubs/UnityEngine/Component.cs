@@ -1,6 +1,4 @@
 // Stand-in for the Unity engine: Component and Behaviour.
-using System;
-
 namespace UnityEngine
 {
 	public class Component : Object
@@ -11,8 +9,6 @@ namespace UnityEngine
 		public override string name { get => gameObject.name; set => gameObject.name = value; }
 
 		public T GetComponent<T>() => gameObject.GetComponent<T>();
-		public Component GetComponent(Type type) => gameObject.GetComponent(type);
-		public T GetComponentInChildren<T>(bool includeInactive = false) => gameObject.GetComponentInChildren<T>(includeInactive);
 		public T[] GetComponents<T>() => gameObject.GetComponents<T>();
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false) => gameObject.GetComponentsInChildren<T>(includeInactive);
 	}

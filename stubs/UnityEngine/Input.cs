@@ -3,15 +3,14 @@ using System.Collections.Generic;
 
 namespace UnityEngine
 {
-	public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+	public enum TouchPhase { Began }
 
-	public enum KeyCode { None = 0, Return = 13, Escape = 27, Space = 32, Mouse0 = 323 }
+	public enum KeyCode { Escape = 27 }
 
 	public struct Touch
 	{
 		public Vector2 position { get; set; }
 		public TouchPhase phase { get; set; }
-		public int fingerId { get; set; }
 	}
 
 	public static class Input
@@ -23,7 +22,7 @@ namespace UnityEngine
 		public static bool GetKeyUp(KeyCode key) => frameKeys.Contains(key);
 
 		internal static void QueueTouch(Vector2 pos) =>
-			queuedTouches.Add(new Touch { position = pos, phase = TouchPhase.Began, fingerId = queuedTouches.Count });
+			queuedTouches.Add(new Touch { position = pos, phase = TouchPhase.Began });
 		internal static void QueueKey(KeyCode key) => queuedKeys.Add(key);
 
 		internal static void BeginFrame()

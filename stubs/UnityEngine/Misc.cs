@@ -16,16 +16,14 @@ namespace UnityEngine
 	}
 
 	// Compile-only: the Android share code is never started off-device.
-	public class AndroidJavaObject : IDisposable
+	public class AndroidJavaObject
 	{
 		public AndroidJavaObject(string className, params object[] args) { throw new NotSupportedException("AndroidJavaObject"); }
 		public void Call(string method, params object[] args) { throw new NotSupportedException(); }
 		public T Call<T>(string method, params object[] args) { throw new NotSupportedException(); }
 		public void CallStatic(string method, params object[] args) { throw new NotSupportedException(); }
 		public T CallStatic<T>(string method, params object[] args) { throw new NotSupportedException(); }
-		public T Get<T>(string field) { throw new NotSupportedException(); }
 		public T GetStatic<T>(string field) { throw new NotSupportedException(); }
-		public void Dispose() { }
 	}
 
 	public class AndroidJavaClass : AndroidJavaObject

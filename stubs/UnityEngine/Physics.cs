@@ -6,7 +6,6 @@ namespace UnityEngine
 	public class Collider : Component
 	{
 		public bool enabled { get; set; } = true;
-		public bool isTrigger { get; set; }
 
 		// World centre and half extents.
 		internal virtual (Vector3, Vector3) WorldBox() => (transform.position, Vector3.zero);

@@ -12,8 +12,6 @@ namespace UnityEngine
 
 		public static void InitState(int seed) { rng = new System.Random(seed); }
 
-		public static float value => (float)rng.NextDouble();
-
 		// Max exclusive; with min > max Unity returns a value in (max, min].
 		public static int Range(int min, int max)
 		{

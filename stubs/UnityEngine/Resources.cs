@@ -13,7 +13,7 @@ namespace UnityEngine
 
 	public static class Resources
 	{
-		static readonly string[] TextExtensions = { ".txt", ".xml", ".json", ".csv", ".bytes", ".html", ".htm", ".yaml" };
+		static readonly string[] TextExtensions = { ".xml" };
 
 		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
@@ -29,12 +29,6 @@ namespace UnityEngine
 				Object asset = null;
 				if (Array.IndexOf(TextExtensions, ext) >= 0)
 					asset = new TextAsset { text = File.ReadAllText(file) };
-				else if (ext == ".png" || ext == ".jpg" || ext == ".jpeg")
-				{
-					var tex = new Texture2D(0, 0);
-					tex.LoadImage(File.ReadAllBytes(file));
-					asset = tex;
-				}
 				if (asset != null && type.IsInstanceOfType(asset))
 				{
 					asset.name = Path.GetFileNameWithoutExtension(file);

@@ -68,7 +68,6 @@ namespace UnityEngine
 			}
 			Broadcast("Update");
 			RunCoroutines(false);
-			Broadcast("LateUpdate");
 			CheckTriggers();
 			RunCoroutines(true);
 			Input.EndFrame();
@@ -116,7 +115,6 @@ namespace UnityEngine
 			GoogleMobileAds.Api.BannerView.showing.Clear();
 			GooglePlayGames.PlayGamesPlatform.Instance = new GooglePlayGames.PlayGamesPlatform();
 			Social.Active = new SocialPlatforms.Local();
-			GoogleAnalyticsV4.Events.Clear();
 		}
 
 		// ---- life cycle ----

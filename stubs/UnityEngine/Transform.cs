@@ -14,7 +14,7 @@ namespace UnityEngine
 		public Quaternion localRotation { get; set; } = Quaternion.identity;
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		public Transform parent { get => parentT; set => SetParent(value); }
+		public Transform parent => parentT;
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
 
@@ -55,9 +55,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get => localRotation.eulerAngles; set => localRotation = Quaternion.Euler(value); }
 		public Vector3 lossyScale => parentT == null ? localScale : Vector3.Scale(parentT.lossyScale, localScale);
 
-		public Vector3 right => rotation * Vector3.right;
-		public Vector3 up => rotation * Vector3.up;
-
 		public Vector3 TransformPoint(Vector3 p)
 		{
 			Vector3 inParent = localPosition + localRotation * Vector3.Scale(localScale, p);
@@ -80,7 +77,6 @@ namespace UnityEngine
 			if (relativeTo == Space.Self) localRotation = localRotation * Quaternion.Euler(euler);
 			else rotation = Quaternion.Euler(euler) * rotation;
 		}
-		public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));
 
 		static float Div(float a, float b) => b == 0 ? 0 : a / b;
 	}

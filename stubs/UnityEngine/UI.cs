@@ -1,4 +1,4 @@
-// Stand-in for Unity UI: Graphic, Text, Image, Selectable, Button and Slider (state only, nothing drawn).
+// Stand-in for Unity UI: Graphic, Text, Image, Selectable and Slider (state only, nothing drawn).
 namespace UnityEngine.UI
 {
 	public class Graphic : Behaviour
@@ -12,7 +12,6 @@ namespace UnityEngine.UI
 	public class Text : MaskableGraphic
 	{
 		public string text { get; set; } = "";
-		public int fontSize { get; set; } = 14;
 	}
 
 	public class Image : MaskableGraphic
@@ -25,8 +24,6 @@ namespace UnityEngine.UI
 	public class Selectable : Behaviour
 	{
 	}
-
-	public class Button : Selectable { }
 
 	public class Slider : Selectable
 	{

@@ -6,7 +6,7 @@ using System.Threading.Tasks;
 
 namespace UnityEngine
 {
-	public class WWW : IDisposable
+	public class WWW
 	{
 		static readonly HttpClient client = new HttpClient { Timeout = TimeSpan.FromSeconds(10) };
 
@@ -14,7 +14,6 @@ namespace UnityEngine
 		byte[] body = new byte[0];
 		string failure;
 
-		public string url { get; }
 		public bool isDone => request.IsCompleted;
 		public string error => isDone ? failure : null;
 		public byte[] bytes => isDone ? body : new byte[0];
@@ -34,7 +33,6 @@ namespace UnityEngine
 
 		public WWW(string url)
 		{
-			this.url = url;
 			request = Get(MapUrl(url));
 		}
 
@@ -64,7 +62,5 @@ namespace UnityEngine
 				failure = e.Message;
 			}
 		}
-
-		public void Dispose() { }
 	}
 }
