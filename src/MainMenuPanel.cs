@@ -72,6 +72,7 @@ public class MainMenuPanel : MonoBehaviour
         {
             return true;
         }
+
         if (PlayerPrefs.GetInt("IS_DAILY_BONUS_LIMIT_OVER", 0) == 1)
         {
             return false;
