@@ -31,7 +31,6 @@ public static class Scenes
 	static void BuildMain()
 	{
 		GameObject cameraObject = new GameObject("Main Camera");
-		cameraObject.tag = "MainCamera";
 		Camera cam = cameraObject.AddComponent<Camera>();
 
 		GameObject managers = new GameObject("Managers");

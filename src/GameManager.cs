@@ -121,10 +121,8 @@ public class GameManager : MonoBehaviour
 	}
 
 	public void StartShowingCountDown(){
-		// StopCoroutine given a fresh enumerator does not match the running one, so a countdown
-		// already in progress keeps running alongside the new one.
-		StopCoroutine(ShowCountDown());
-		StartCoroutine(ShowCountDown());
+		StopCoroutine("ShowCountDown");
+		StartCoroutine("ShowCountDown");
 	}
 
 	IEnumerator ShowCountDown(){

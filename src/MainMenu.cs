@@ -227,6 +227,7 @@ public class MainMenu : MonoBehaviour
     {
         pauseMenuPanel.SetActive(true);
         GameManager.instance.isGamePaused = true;
+        GameManager.instance.StopCoroutine("ShowCountDown");
         InputManager.instance.enableInputTaking = false;
     }
 

@@ -269,6 +269,11 @@ public class GameplayTests : GameplayTest
 		Do("call MainMenu.ResumeOnPauseMenuPressed");
 		Assert.False(Active("PauseMenuPanel"));
 		Assert.True(Game.countdown_3.activeSelf);
+		Wait(1.5f);
+		Do("back", "wait 8");
+		Assert.Equal(x, TheBall.transform.position.x);
+		Assert.False(Active("RevivePanel"));
+		Do("call MainMenu.ResumeOnPauseMenuPressed");
 		Wait(3.9f);
 		Assert.Equal(x, TheBall.transform.position.x);
 		Wait(0.2f);

@@ -35,8 +35,6 @@ namespace UnityEngine
 			if (was != activeInHierarchy) EngineRuntime.HierarchyChanged(this);
 		}
 
-		public bool CompareTag(string t) => tag == t;
-
 		public T AddComponent<T>() where T : Component => (T)AddComponent(typeof(T));
 
 		public Component AddComponent(Type type)
@@ -55,17 +53,7 @@ namespace UnityEngine
 			return default;
 		}
 
-		public Component GetComponent(Type type) => components.Find(type.IsInstanceOfType);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
-
-		public T GetComponentInChildren<T>(bool includeInactive = false)
-		{
-			if (!includeInactive && !activeInHierarchy) return default;
-			T found = GetComponent<T>();
-			for (int i = 0; found == null && i < transform.childCount; i++)
-				found = transform.GetChild(i).gameObject.GetComponentInChildren<T>(includeInactive);
-			return found;
-		}
 
 		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
 		{

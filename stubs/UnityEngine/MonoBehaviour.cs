@@ -1,5 +1,6 @@
 // Stand-in for the Unity engine: MonoBehaviour, coroutines and yield instructions.
 using System.Collections;
+using System.Reflection;
 
 namespace UnityEngine
 {
@@ -13,6 +14,20 @@ namespace UnityEngine
 				return null;
 			}
 			return EngineRuntime.Start(this, routine);
+		}
+
+		public Coroutine StartCoroutine(string methodName)
+		{
+			MethodInfo method = GetType().GetMethod(methodName, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+			Coroutine c = StartCoroutine((IEnumerator)method.Invoke(this, null));
+			if (c != null) c.methodName = methodName;
+			return c;
+		}
+
+		public void StopCoroutine(string methodName)
+		{
+			foreach (Coroutine c in EngineRuntime.coroutines)
+				if (c.owner == this && c.methodName == methodName) c.done = true;
 		}
 
 		public void StopCoroutine(IEnumerator routine)
@@ -41,6 +56,7 @@ namespace UnityEngine
 	{
 		internal MonoBehaviour owner;
 		internal IEnumerator routine;
+		internal string methodName;
 		internal object wait;
 		internal Coroutine waiter;
 		internal int readyFrame;

@@ -15,7 +15,6 @@ namespace UnityEngine
 	{
 		static readonly string[] TextExtensions = { ".xml" };
 
-		public static Object Load(string path) => Load(path, typeof(Object));
 		public static T Load<T>(string path) where T : Object => Load(path, typeof(T)) as T;
 
 		public static Object Load(string path, Type type)
