@@ -1,7 +1,6 @@
 // Stand-in for Unity's social API (UnityEngine.Social, UnityEngine.SocialPlatforms): a local platform that keeps scores and achievements in memory.
 using System;
 using System.Collections.Generic;
-using System.Linq;
 using UnityEngine.SocialPlatforms;
 using UnityEngine.SocialPlatforms.Impl;
 
