@@ -293,8 +293,8 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 
 		GoogleAnalyticsV4.instance.LogEvent("GameOver", "PlayAgain", string.Empty, 0);
 
-		//Activating the loading panel
-		loadingPanel.SetActive(true);
+		//Opening the bet screen, so the next match is staked like the first
+		MultiplayerManager.instance.betScreenPanel.SetActive(true);
 		//Deactivating the GameOverPanel gameObject
 		gameObject.SetActive(false);
 		gamePanel.SetActive(false);

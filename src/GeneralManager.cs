@@ -531,9 +531,8 @@ public class GeneralManager : MonoBehaviour
 
     private string GetMessage()
     {
-        // Random.Range(0, 6) returns 0..5, so case 6 is never drawn; case 0 and default share the
-        // same message.
-        switch (UnityEngine.Random.Range(0, 6))
+        // Case 0 and default share the same message.
+        switch (UnityEngine.Random.Range(0, 7))
         {
             case 0:
             default:

@@ -427,7 +427,6 @@ public class MissionManager : MonoBehaviour {
 			// GetCurrentMissionGoal presumably reads, so a resumed mission keeps the goal it had
 			// before instead of drawing a new one.
 			PlayerPrefs.SetInt(activeMission.GetId()+"CURRENT_GOAL",PlayerPrefs.GetInt("ActiveMissionGoal"));
-			InitOnMissionStart ();
 			ScoreManager.instance.Reset ();
 		}
 	

@@ -42,6 +42,7 @@ public class MultiplayerManager : MonoBehaviour, RealTimeMultiplayerListener {
 
 	private bool isPlayingShot;
 	private bool isInRoom;
+	private int currentStake;
 	private const float BAT_STANCE_ANGLE = 150f;
 
 	void Awake () {
@@ -69,7 +70,7 @@ public class MultiplayerManager : MonoBehaviour, RealTimeMultiplayerListener {
 			GameManager.instance.ShowGenericNotification ("Not enough cash", 2);
 			return;
 		}
-		GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () - stake);
+		currentStake = stake;
 		currentBetMode = stake >= 5000 ? BET_MODE.BET_5000_CASH : (stake >= 3000 ? BET_MODE.BET_3000_CASH : BET_MODE.BET_2000_CASH);
 		GoogleAnalyticsV4.instance.LogEvent ("BetScreen", "Bet" + stake, string.Empty, 0);
 		betScreenPanel.SetActive (false);
@@ -161,10 +162,12 @@ public class MultiplayerManager : MonoBehaviour, RealTimeMultiplayerListener {
 	}
 
 	public void ShowMultiplayerReleatedObjects () {
-		// Without a room (play again after a real-time match) the virtual player takes over.
+		// Without a room the virtual player takes over.
 		if (!isInRoom) {
 			isRealTimeMultiplayerOn = false;
 		}
+		// The stake is taken once per match, as it starts.
+		GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () - currentStake);
 		opponentLevelScore = 0;
 		isPlayingShot = false;
 		bat_VP.transform.localEulerAngles = new Vector3 (0, 0, BAT_STANCE_ANGLE);

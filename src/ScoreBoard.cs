@@ -42,21 +42,21 @@ public class ScoreBoard : MonoBehaviour {
 
         int scoreToBeAwarded = AwardScore;
 
-        if (GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER)
-        {
-            if (MultiplayerManager.instance.isRealTimeMultiplayerOn)
-            {
-                // The opponent is sent the base score before any 2x multiplier, as a single byte,
-                // so values above 255 would wrap.
-                byte[] mymsg = { (byte)'R', (byte)scoreToBeAwarded };
-                MultiplayerManager.instance.SendData(mymsg);
-            }
-        }
-
         // Example: a 6 under the multiplier adds 12 level runs, while four and six counters still
         // key on the unmultiplied value.
         if (GameManager.instance.is2XMultiplierActive)
             scoreToBeAwarded = AwardScore * 2;
+
+        if (GeneralManager.instance.currentGameMode == GeneralManager.GameMode.GAMEMODE_MULTIPLAYER)
+        {
+            if (MultiplayerManager.instance.isRealTimeMultiplayerOn)
+            {
+                // The opponent is sent the awarded score, after any 2x multiplier, as a single
+                // byte, so values above 255 would wrap.
+                byte[] mymsg = { (byte)'R', (byte)scoreToBeAwarded };
+                MultiplayerManager.instance.SendData(mymsg);
+            }
+        }
 
         if (AwardScore == 4)
         {

@@ -208,11 +208,11 @@ public class ScoreManager : MonoBehaviour
 
         levelRuns += score1;
 
-        // While chasing a score, shows the runs still needed; without Google Play Games the chase
-        // ends once it is beaten.
+        // While chasing a score, shows the runs still needed; without Google Play Games (or with no
+        // rival loaded) the chase ends once it is beaten.
         if (GameManager.instance.chaseObject.activeSelf)
         {
-            if (!MultiplayerManager.instance.IsGPGSReadyToUse())
+            if (!MultiplayerManager.instance.IsGPGSReadyToUse() || GameManager.instance.GPGSusers.Count == 0)
             {
                 // Strictly beating is needed: equal runs still show "0" to chase.
                 if (GameManager.instance.scoreToBeChased < levelRuns)

@@ -120,10 +120,16 @@ public class GameplayMissionChallengeTests : GameplayTest
 	[Fact]
 	public void UnfinishedMissionPaysNothingAndIsKeptAcrossARestart()
 	{
+		PlayerPrefs.SetString("ActiveMissionId", "SCORE_X_RUNS_TOTAL");
+		PlayerPrefs.SetInt("ActiveMissionGoal", 100);
 		ToMissionScreen();
 		string id = MissionId, description = MissionScreen.missionDesText.text;
 		Do("call MissionScreenPanel.MissionScreenContinuePressed");
 		PlayAfterLoading();
+		HitPerfectly();
+		FinishDelivery();
+		int runs = Score.levelRuns;
+		Assert.True(runs > 0);
 		LetBallBowl();
 		Do("call RevivePanel.ReviveCancelPressed");
 		Assert.Equal("MISSION NOT COMPLETED", MissionResult.completionStatusText.text);
@@ -134,6 +140,11 @@ public class GameplayMissionChallengeTests : GameplayTest
 		Assert.Equal(id, MissionId);
 		Assert.Equal(description, MissionScreen.missionDesText.text);
 		Assert.Equal("Mission : 1/1000", MissionScreen.missionTitleText.text);
+		Do("call MissionScreenPanel.MissionScreenContinuePressed");
+		PlayAfterLoading();
+		HitPerfectly();
+		FinishDelivery();
+		Assert.Equal(runs + Score.levelRuns, Pref("TotalRunsForMissions"));
 	}
 
 	[Fact]

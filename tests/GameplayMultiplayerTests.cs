@@ -40,9 +40,9 @@ public class GameplayMultiplayerTests : GameplayTest
 		ToVirtualPlayerBet(3000);
 		Assert.True(Active("BetScreenPanel"));
 		Do("call MultiplayerManager.BetCashPressed 3000");
-		Assert.Equal(0, Cash);
 		Assert.True(Active("LoadingPanel"));
 		PlayAfterLoading();
+		Assert.Equal(0, Cash);
 		Assert.Equal("0", TextOf("VirtualPlayerRuns"));
 		for (int i = 0; i < 8 && Match.opponentLevelScore == 0; i++)
 		{
@@ -60,7 +60,12 @@ public class GameplayMultiplayerTests : GameplayTest
 		Assert.True(Pref("TotalScore") > 0);
 		Do("call GameOverPanelMultiplayer.ShowLoadningOnPlayAgain");
 		Wait(2.2f);
-		Assert.True(Active("InGamePanel"));
+		Assert.True(Active("BetScreenPanel"));
+		Assert.False(Active("LoadingPanel") || Active("InGamePanel"));
+		SetCash(3000);
+		Do("call MultiplayerManager.BetCashPressed 3000");
+		PlayAfterLoading();
+		Assert.Equal(0, Cash);
 		Assert.Equal("0", TextOf("VirtualPlayerRuns"));
 	}
 
@@ -75,7 +80,6 @@ public class GameplayMultiplayerTests : GameplayTest
 		Assert.False(Active("LoadingPanel"));
 		SetCash(3000);
 		Do("call MultiplayerManager.BetCashPressed 3000");
-		Assert.Equal(0, Cash);
 		Assert.True(Active("LoadingPanel"));
 	}
 
@@ -92,7 +96,7 @@ public class GameplayMultiplayerTests : GameplayTest
 			Do("call DotsManager.GameOver");
 			Assert.Equal(text, Result.winLoseText.text);
 			Assert.Equal(cash + paid, Cash);
-			Do("call GameOverPanelMultiplayer.ShowLoadningOnPlayAgain", "wait 2.5");
+			Do("call GameOverPanelMultiplayer.ShowLoadningOnPlayAgain", "call MultiplayerManager.BetCashPressed 5000", "wait 2.5");
 		}
 	}
 
@@ -128,6 +132,9 @@ public class GameplayMultiplayerTests : GameplayTest
 		Client.ConnectTestPeer("Late");
 		Wait(16f);
 		Assert.False(Active("LoadingPanel") || Active("InGamePanel"));
+		Do("call OpponentSelection.BackPressed");
+		Assert.True(Active("BetScreenPanel"));
+		Assert.Equal(2000, Cash);
 	}
 
 	[Theory]
@@ -146,9 +153,11 @@ public class GameplayMultiplayerTests : GameplayTest
 	[Fact]
 	public void PeerMatchSendsOurRunsAddsTheirsAndNamesBothPlayers()
 	{
+		PlayerPrefs.SetInt("POWER_UP_2X_COUNT", 1);
 		StartPeerMatch("Rival");
 		Assert.False(GameManager.instance.tutorialObject1.activeSelf);
 		int sent = Client.SentMessages.Count;
+		Do("call InGamePanel.PowerUp2XMultiplierPressed");
 		HitPerfectly();
 		FinishDelivery();
 		Assert.Equal(sent + 1, Client.SentMessages.Count);

@@ -305,13 +305,21 @@ public class GameplayTests : GameplayTest
 		StartEndless();
 		Assert.Equal("You", Game.chasePersonName.text);
 		Assert.Equal("7", Game.scoreToBeChasedText.text);
-		Social.ReportScore(40, "YOUR_LEADERBOARD_ID", ok => { });
-		Do("call MultiplayerManager.AuthenticateUser");
+		// With no rival on the board, passing the own best ends the chase.
 		while (ScoreManager.instance.levelRuns <= 7)
 		{
 			HitPerfectly();
 			FinishDelivery();
 		}
+		Assert.False(Game.chaseObject.activeSelf);
+		Assert.Equal("You beat your own highscore", GenericNotice);
+		Social.ReportScore(40, "YOUR_LEADERBOARD_ID", ok => { });
+		Do("call MultiplayerManager.AuthenticateUser");
+		LetBallBowl();
+		Do("call RevivePanel.ReviveCancelPressed", "call GameOverPanel.ShowLoadningOnPlayAgain");
+		PlayAfterLoading();
+		HitPerfectly();
+		FinishDelivery();
 		Assert.Equal("Player", Game.chasePersonName.text);
 		Assert.Equal((40 - ScoreManager.instance.levelRuns).ToString(), Game.scoreToBeChasedText.text);
 	}

@@ -128,6 +128,7 @@ public class ServiceTests : GameTest
 		Launch();
 		var due = NotificationManager.Scheduled.Select(n => n.Due - DateTime.Now).OrderBy(d => d).ToList();
 		Assert.Equal(41, due.Count);
+		Assert.Equal(7, NotificationManager.Scheduled.Select(n => n.Message).Distinct().Count());
 		Assert.InRange(due[0].TotalMinutes, 2.9, 19.1);
 		Assert.InRange(due[1].TotalMinutes, 119.9, 120);
 		Assert.InRange(due[2].TotalMinutes, 1440 - 21, 1440 + 20);
