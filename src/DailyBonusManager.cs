@@ -33,7 +33,7 @@ public class DailyBonusManager : MonoBehaviour
         // First run only: the streak clock starts now at day 1.
         if (!PlayerPrefs.HasKey("LaunchDateAndTime"))
         {
-            PlayerPrefs.SetString("LaunchDateAndTime", DateTime.Now.ToString());
+            PlayerPrefs.SetString("LaunchDateAndTime", DateTime.Now.ToString(System.Globalization.CultureInfo.InvariantCulture));
             getItButtonA.SetActive(true);
             PlayerPrefs.SetInt("DAY_NUM", 1);
         }
@@ -53,7 +53,7 @@ public class DailyBonusManager : MonoBehaviour
     {
         getItButtonA.SetActive(false);
         DateTime currentDateAndTime = System.DateTime.Now;
-        DateTime launchDateAndTime = System.Convert.ToDateTime(PlayerPrefs.GetString("LaunchDateAndTime"));
+        DateTime launchDateAndTime = System.Convert.ToDateTime(PlayerPrefs.GetString("LaunchDateAndTime"), System.Globalization.CultureInfo.InvariantCulture);
 
         TimeSpan difference = currentDateAndTime - launchDateAndTime;
 
@@ -68,7 +68,7 @@ public class DailyBonusManager : MonoBehaviour
         }
         else if (difference.Days > PlayerPrefs.GetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0))
         {
-            PlayerPrefs.SetString("LaunchDateAndTime", currentDateAndTime.ToString());
+            PlayerPrefs.SetString("LaunchDateAndTime", currentDateAndTime.ToString(System.Globalization.CultureInfo.InvariantCulture));
             launchDateAndTime = currentDateAndTime;
             PlayerPrefs.SetInt("DAY_NUM", 1);
             PlayerPrefs.SetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0);

@@ -184,9 +184,13 @@ public class GameManager : MonoBehaviour
 		PlayerPrefs.SetInt ("GamePlayCounter", PlayerPrefs.GetInt ("GamePlayCounter", 0) + 1);
 		GoogleAnalyticsV4.instance.LogEvent ("GamePlayCounter", PlayerPrefs.GetInt ("GamePlayCounter", 0).ToString(), string.Empty, 0);
 	}
+	// The running notice of each kind is kept, so a newer notice stops the older one's timer.
+	private Coroutine genericNotificationCoroutine, ingameNotificationCoroutine;
 	public void ShowGenericNotification(string txt,float seconds)
 	{
-		StartCoroutine(ShowGenericNotifications(txt,seconds));	
+		if (genericNotificationCoroutine != null)
+			StopCoroutine(genericNotificationCoroutine);
+		genericNotificationCoroutine = StartCoroutine(ShowGenericNotifications(txt,seconds));	
 	}
 
 	private IEnumerator ShowGenericNotifications(string txt,float seconds)
@@ -200,7 +204,9 @@ public class GameManager : MonoBehaviour
 
 	public void ShowIngameNotification(string txt,float seconds)
 	{
-		StartCoroutine(ShowNotifications(txt,seconds));	
+		if (ingameNotificationCoroutine != null)
+			StopCoroutine(ingameNotificationCoroutine);
+		ingameNotificationCoroutine = StartCoroutine(ShowNotifications(txt,seconds));	
 	}
 
 	private IEnumerator ShowNotifications(string txt,float seconds)
@@ -347,10 +353,11 @@ public class GameManager : MonoBehaviour
 						Texture2D	image 	= user.image;
 						GPGSUserIndex++;
 						GPGSusers.Add(up);
-						
-						goNext = true;
-						i++;
 					}
+					// Moves on after each answer, even one with no users, so a failed load
+					// does not stall the loop.
+					goNext = true;
+					i++;
 				});
 			}
 			yield return 	null;

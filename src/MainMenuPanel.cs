@@ -79,9 +79,9 @@ public class MainMenuPanel : MonoBehaviour
         }
 
         DateTime cTime = DateTime.Now;
-        // The stored string must be parseable by Convert.ToDateTime under the current culture;
-        // otherwise this throws.
-        DateTime lTime = Convert.ToDateTime(PlayerPrefs.GetString("LaunchDateAndTime"));
+        // The stored string is written and read in the invariant culture, so a change of the
+        // device's locale does not misread it.
+        DateTime lTime = Convert.ToDateTime(PlayerPrefs.GetString("LaunchDateAndTime"), System.Globalization.CultureInfo.InvariantCulture);
         TimeSpan dayDiff = cTime - lTime;
 
         if (dayDiff.Days < PlayerPrefs.GetInt("LAST_BONUS_REWARDED_DAY_NUMBER", 0))

@@ -109,6 +109,8 @@ public class MissionManager : MonoBehaviour {
 			return (100f/activeMission.GetCurrentMissionGoal())*instance.totalTimeUsed;
 		case "SCORE_X_RUNS_TOTAL":
 			return ((100f/activeMission.GetCurrentMissionGoal())*PlayerPrefs.GetInt("TotalRunsForMissions",0));
+		case "GET_X_PERFECT_HITS_TOTAL":
+			return ((100f/activeMission.GetCurrentMissionGoal())*PlayerPrefs.GetInt("numOfPerfectHitsTotal",0));
 		}
 		Debug.Log("It should not come here");
 		return 0;

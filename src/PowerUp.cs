@@ -20,7 +20,7 @@ public class PowerUp : MonoBehaviour {
 		box.center = image.rectTransform.rect.center;
 	}
 	void OnDisable () {
-
+		isActive = false;
 	}
 	private IEnumerator ShowAnimation () {
 		iTween.PunchScale(this.gameObject, iTween.Hash ("x", 1.5f, "y", 1.5f, "z", 1.5f, "time", 0.5f));
@@ -54,8 +54,8 @@ public class PowerUp : MonoBehaviour {
 
 		if (powerUpType == GameManager.PowerUpType.POWERUP_CASHPACK) {
 			GameManager.instance.ShowIngameNotification ("Cash Pack credited", 2f);
-			// Note SetActive(false) here sets the flag, not the GameObject.
-			SetActive (false);
+			// Sets the flag, not the GameObject; it clears when the pack is hidden.
+			SetActive (true);
 			GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () + 2000);
 		}
 	}

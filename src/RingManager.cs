@@ -60,10 +60,9 @@ public class RingManager : MonoBehaviour {
 		counter = 0;
 		ring.rectTransform.position = finalSpotPos;
 
-		// StopCoroutine with a new iterator does not stop the running one, so a quick second call
-		// can run two blink loops at once.
-		StopCoroutine(AnimateRing());
-		StartCoroutine(AnimateRing());
+		// Stopped by name, so a quick second call restarts the blink instead of running two.
+		StopCoroutine("AnimateRing");
+		StartCoroutine("AnimateRing");
 	}
 
     private IEnumerator AnimateRing()

@@ -189,10 +189,9 @@ public class ScoreManager : MonoBehaviour
     {
         ShowCameraFlashesAndPosters();
 
-        // A fresh iterator is passed here, so this does not stop an earlier blink that is still
-        // running.
-        StopCoroutine(AnimateStadiumLights());
-        StartCoroutine(AnimateStadiumLights());
+        // Stopped by name, so an earlier blink that is still running ends before the new one.
+        StopCoroutine("AnimateStadiumLights");
+        StartCoroutine("AnimateStadiumLights");
     }
 
     /// <summary>

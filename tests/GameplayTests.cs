@@ -385,9 +385,19 @@ public class GameplayTests : GameplayTest
 		StartEndless();
 		Do("open CashPack");
 		HitPerfectly();
+		StepUntil(() => Cash == 2000);
+		// The ball leaves the pack and comes back into it during the pack's exit animation: no second credit.
+		Transform pack = Find("CashPack").transform;
+		pack.position += new Vector3(0, 5, 0);
+		EngineRuntime.Step();
+		pack.position = TheBall.transform.position;
+		EngineRuntime.Step();
 		FinishDelivery();
 		Assert.Equal(2000, Cash);
 		Assert.Equal("Cash Pack credited", Notice);
+		// Once hidden, the pack is spawned again by the game's power-up timer.
+		StepUntil(() => !Active("CashPack"));
+		StepUntil(() => Active("CashPack"), 90);
 	}
 
 	[Fact]
