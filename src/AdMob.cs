@@ -4,7 +4,7 @@ using GoogleMobileAds.Api;
 using UnityEngine.UI;
 
 /// <summary>
-/// Scene-persistent ad controller; the static instance points at whichever copy ran Awake last.
+/// Scene-persistent ad controller; the static instance points at the first copy, the one kept.
 /// </summary>
 public class AdMob : MonoBehaviour {
 
@@ -51,7 +51,13 @@ public class AdMob : MonoBehaviour {
 
     void Awake()
     {
-        // Keeps the ad objects and their event subscriptions alive across scene loads.
+        // Keeps the ad objects and their event subscriptions alive across scene loads. A copy made
+        // by loading the scene again is dropped, so Start subscribes the handlers only once.
+        if (instance && instance != this)
+        {
+            Destroy(gameObject);
+            return;
+        }
         DontDestroyOnLoad(this);
         instance = this;
         RequestInterstitial();
@@ -145,9 +151,9 @@ public class AdMob : MonoBehaviour {
         if (!isRewardedVideoAvailable)
             RequestRewardBasedVideo();
 
-        // Reloads the existing interstitial object instead of creating a new one.
+        // An interstitial is used once, so a new one is made and loaded.
         if (!interstitial.IsLoaded())
-            LoadAd();
+            RequestInterstitial();
     }
 
     public void LoadAd()

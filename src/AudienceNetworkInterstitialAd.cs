@@ -8,8 +8,12 @@ public class AudienceNetworkInterstitialAd : MonoBehaviour {
 
     // Use this for initialization
     void Awake () {
-        // The last instance to wake replaces the static reference, and it persists across scene
-        // loads.
+        // The first instance persists across scene loads; a copy made by loading the scene again
+        // is destroyed.
+        if (instance && instance != this) {
+            Destroy(gameObject);
+            return;
+        }
         instance = this;
         DontDestroyOnLoad(this);
         LoadInterstitial();

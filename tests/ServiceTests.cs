@@ -22,6 +22,10 @@ public class ServiceTests : GameTest
 		Assert.Equal(500, Cash);
 		Wait(10);
 		Assert.True(AdMob.instance.IsRewardedVideoLoaded());
+		// The splash scene loaded again keeps one ad object, so a video still pays once.
+		EngineRuntime.LoadScene("SplashScene");
+		Do("wait 16", "call MainMenuPanel.ShowVideoAd");
+		Assert.Equal(1000, Cash);
 	}
 
 	[Fact]
