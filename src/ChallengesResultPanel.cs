@@ -68,7 +68,7 @@ public class ChallengesResultPanel : MonoBehaviour
         {
             // A persistent count of completed challenges, stored across sessions.
             PlayerPrefs.SetInt("ChallengeCompleteCounter", (PlayerPrefs.GetInt("ChallengeCompleteCounter", 0)) + 1);
-            completionStatusText.color = new Color(0, 202, 246);
+            completionStatusText.color = new Color32(0, 202, 246, 255);
             completionStatusText.text = "CHALLENGE COMPLETED";
             bravoText.gameObject.SetActive(true);
             youDidItText.gameObject.SetActive(true);
@@ -90,8 +90,8 @@ public class ChallengesResultPanel : MonoBehaviour
         }
         Parent3DObject.SetActive(false);
         // per = 100 / balls * runs, and score = per * runs. Example: 20 balls and 30 runs give per
-        // 150 and score 4500.
-        float per = 100 / (float)(ScoreManager.instance.numOfBallPlayedinSession) * (float)(ScoreManager.instance.levelRuns);
+        // 150 and score 4500; no balls give 0.
+        float per = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : 100 / (float)(ScoreManager.instance.numOfBallPlayedinSession) * (float)(ScoreManager.instance.levelRuns);
         int score = (int)(per * ScoreManager.instance.levelRuns);
         // The score accumulates into the persisted TotalScore, and the label shows the new sum.
         PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + score);
@@ -137,12 +137,13 @@ public class ChallengesResultPanel : MonoBehaviour
         yield return new WaitForEndOfFrame();
 
         // create a texture to pass to encoding
-        Texture2D screenTexture = new Texture2D(Screen.width, Screen.height + 400, TextureFormat.RGB24, true);
+        Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
         // put buffer into texture
-        screenTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height + 400), 0, 0);
+        screenTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
         screenTexture.Apply();
 
         byte[] dataToSave = screenTexture.EncodeToPNG();
+        Destroy(screenTexture);
 
         // The file name has one-second resolution, so two captures within the same second write to
         // the same file.
@@ -160,7 +161,7 @@ public class ChallengesResultPanel : MonoBehaviour
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "wwww.google.com");
             intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "MYGame");
-            intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+            intentObject.Call<AndroidJavaObject>("setType", "image/png");
             AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
             AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 

@@ -20,9 +20,8 @@ public class GameOverPanel : MonoBehaviour
 		GoogleAnalyticsV4.instance.LogScreen ("GameOver");
 		Parent3DObject.SetActive (false);
 
-		// Runs per 100 balls, e.g. 30 runs off 20 balls gives 150. With zero balls the float
-		// division gives infinity or NaN.
-		float 	strikeRate = 100.0f / ScoreManager.instance.numOfBallPlayedinSession * ScoreManager.instance.levelRuns;
+		// Runs per 100 balls, e.g. 30 runs off 20 balls gives 150. With zero balls it is 0.
+		float 	strikeRate = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : 100.0f / ScoreManager.instance.numOfBallPlayedinSession * ScoreManager.instance.levelRuns;
 
 		strikeRateText.text = ((int)strikeRate).ToString();
 
@@ -98,15 +97,15 @@ public class GameOverPanel : MonoBehaviour
 		yield return new WaitForEndOfFrame();
 
 		var width = Screen.width;
-		// Texture and read rectangle are 400 pixels taller than the screen.
-		var height = Screen.height + 400;
+		var height = Screen.height;
 		var tex = new Texture2D(width, height, TextureFormat.RGB24, true);
 		// Read screen contents into the texture
 
-		tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height + 400 ), 0, 0);
+		tex.ReadPixels(new Rect(0, 0, Screen.width, Screen.height ), 0, 0);
 		tex.Apply();
 
 		byte[] dataToSave = tex.EncodeToPNG();
+		Destroy(tex);
 
 		// Timestamped file name keeps each capture from overwriting an earlier one.
 		string destination = Path.Combine(Application.persistentDataPath,System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -126,7 +125,7 @@ public class GameOverPanel : MonoBehaviour
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"),uriObject);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"),"wwww.google.com");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"),"MYGame");
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");

@@ -263,7 +263,7 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 		Parent3DObject.SetActive(false);
 
 		//Additional scoring to boost your scores
-		float percentage1 = (100f / ScoreManager.instance.numOfBallPlayedinSession) * (ScoreManager.instance.levelRuns);
+		float percentage1 = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100f / ScoreManager.instance.numOfBallPlayedinSession) * (ScoreManager.instance.levelRuns);
 
 		int additionalRuns1 = (int)(percentage1 * (ScoreManager.instance.levelRuns));
 
@@ -319,9 +319,9 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 	{
 		string message = "Cricket Challenge T20 - Multiplayer";
 		message = "My total runs are " + PlayerPrefs.GetInt("TotalRuns", 0).ToString() + ". Beat my score.";
-		// Only this last message is passed on, and it includes whatever name the opponent label
-		// currently shows.
-		message = "I have beaten " + opponentName.text + " score in Multiplayer Cricket game. Join and play multiplayer game with me.";
+		// A win replaces it with a message naming the opponent label.
+		if (ScoreManager.instance.levelRuns > MultiplayerManager.instance.opponentLevelScore)
+			message = "I have beaten " + opponentName.text + " score in Multiplayer Cricket game. Join and play multiplayer game with me.";
 		GeneralManager.instance.ShareOnFacebook(message, false, false, true);
 
 		SoundManager.instance.PlayButtonClickSFX();
@@ -347,11 +347,12 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 		// first.
 		yield return new WaitForEndOfFrame();
 
-		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height + 400, TextureFormat.RGB24, true);
-		screenTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height + 400), 0, 0);
+		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
+		screenTexture.ReadPixels(new Rect(0f, 0f, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 
 		// Files are named to the second, so two captures within the same second write to the same
 		// file.
@@ -369,7 +370,7 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "wwww.google.com");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "MYGame");
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			currentActivity.Call("startActivity", intentObject);

@@ -105,9 +105,8 @@ public class MissionResultPanel : MonoBehaviour {
 		Parent3DObject.SetActive (false);
 
 		// Runs per ball as a percentage, multiplied by the runs again. For example, 30 runs off 20
-		// balls gives 150 times 30, which is 4500. With zero balls played the division is
-		// infinite, and the int cast of that result is undefined.
-		float levelRunsExpressed=((100f/ScoreManager.instance.numOfBallPlayedinSession)*ScoreManager.instance.levelRuns);
+		// balls gives 150 times 30, which is 4500. With zero balls played it is 0.
+		float levelRunsExpressed=ScoreManager.instance.numOfBallPlayedinSession==0 ? 0 : ((100f/ScoreManager.instance.numOfBallPlayedinSession)*ScoreManager.instance.levelRuns);
 		var total=levelRunsExpressed*ScoreManager.instance.levelRuns;
 		int val = (int)total;
 		// The score for each game is added to a running total that is stored in PlayerPrefs.
@@ -146,12 +145,12 @@ public class MissionResultPanel : MonoBehaviour {
 		isProcessing = true;
 		// ReadPixels may read the back buffer only once rendering for the frame has finished.
 		yield return new WaitForEndOfFrame();
-		// The capture area is 400 pixels taller than the screen.
-		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height+400, TextureFormat.RGB24, true);
-		screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height+400), 0, 0);
+		Texture2D screenTexture = new Texture2D(Screen.width, Screen.height, TextureFormat.RGB24, true);
+		screenTexture.ReadPixels(new Rect(0, 0, Screen.width, Screen.height), 0, 0);
 		screenTexture.Apply();
 
 		byte[] dataToSave = screenTexture.EncodeToPNG();
+		Destroy(screenTexture);
 		// The file name has a timestamp down to the second, so two captures in the same second
 		// write to the same file.
 		string destination = System.IO.Path.Combine(Application.persistentDataPath, System.DateTime.Now.ToString("yyyy-MM-dd-HHmmss") + ".png");
@@ -170,7 +169,7 @@ public class MissionResultPanel : MonoBehaviour {
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_STREAM"), uriObject);
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_TEXT"), "wwww.google.com");
 			intentObject.Call<AndroidJavaObject>("putExtra", intentClass.GetStatic<string>("EXTRA_SUBJECT"), "MYGame");
-			intentObject.Call<AndroidJavaObject>("setType", "image/jpeg");
+			intentObject.Call<AndroidJavaObject>("setType", "image/png");
 			AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
 			AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
 			currentActivity.Call("startActivity", intentObject);
