@@ -76,9 +76,7 @@ public class GetCashPanel : MonoBehaviour
     public void CashPack75000_Pressed()
     {
         StoreManager.instance.IAP_CoinPack5_Pressed();
-		// This event label reads CashPack750000, unlike the method name, so reports group this
-		// pack under that label.
-		GoogleAnalyticsV4.instance.LogEvent("IAPsPressed", "CashPack750000_Pressed", string.Empty, 0);
+		GoogleAnalyticsV4.instance.LogEvent("IAPsPressed", "CashPack75000_Pressed", string.Empty, 0);
     }
 
     public void CashPack100000_Pressed()

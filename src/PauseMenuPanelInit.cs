@@ -11,12 +11,13 @@ public class PauseMenuPanelInit : MonoBehaviour {
 	public GameObject indicator;
 	public GameObject indicatorMoreGames;
 	void OnEnable () {
-		// Offline hides both link buttons; online only the promoted-game button is shown again.
+		// Offline hides both link buttons; online both are shown again.
 		if (Application.internetReachability == NetworkReachability.NotReachable) {
 			myGameButton.SetActive (false);
 			moreGamesButton.SetActive (false);
 		} else {
 			myGameButton.SetActive (true);
+			moreGamesButton.SetActive (true);
 		}
 		GoogleAnalyticsV4.instance.LogScreen ("Pause Menu");
 		SoundManager.instance.PlayMainMenuMusic ();
