@@ -74,9 +74,9 @@ public class ChallengesResultPanel : MonoBehaviour
             youDidItText.gameObject.SetActive(true);
             playeMoreText.gameObject.SetActive(true);
             GoogleAnalyticsV4.instance.LogEvent("ChallengeResult", "ChallengeCompleted", "", 0);
-            int cashEarned = 1000;
+            int cashEarned = GameManager.REWARD_CASH_ON_CHALLENGE_COMPLETION;
             CashEarnedText.text = "Cash Rewarded:" + cashEarned.ToString();
-            GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + 1000);
+            GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + GameManager.REWARD_CASH_ON_CHALLENGE_COMPLETION);
         }
         else
         {

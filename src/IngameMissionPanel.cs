@@ -14,8 +14,8 @@ public class IngameMissionPanel : MonoBehaviour {
 	
 	void OnEnable () 
 	{
-		// The total of 7 missions is fixed here, not read from the mission list.
-		MissionNumberText.text = PlayerPrefs.GetInt ("activeMissionIndex", 0).ToString ()+"/"+7.ToString ();
+		// The total is the fixed TOTAL_MISSIONS count, not read from the mission list.
+		MissionNumberText.text = PlayerPrefs.GetInt ("activeMissionIndex", 0).ToString ()+"/"+MissionManager.TOTAL_MISSIONS.ToString ();
 		MissionDesText.text = MissionManager.instance.activeMission.GetMissionDescription ();
 		MissionProgressText.text = MissionManager.instance.GetProgressText ();
 	}

@@ -83,13 +83,11 @@ public class MissionResultPanel : MonoBehaviour {
 			playeMoreText.gameObject.SetActive (true);
 
 			GoogleAnalyticsV4.instance.LogEvent ("MissionResult", "MissionCompleted", string.Empty, 0);
-			// The displayed amount and the amount credited are written separately, so both have to
-			// be changed together.
-			int cashAwarded = 500;
+			int cashAwarded = GameManager.REWARD_CASH_ON_MISSION_COMPLETION;
 			CashEarnedText.text = "Cash Rewarded:" + cashAwarded;
 			// The cash is credited inside OnEnable, so it is credited again every time this panel
 			// is re-enabled while the flag is still true.
-			GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () + 500);
+			GeneralManager.instance.SetTotalCash (GeneralManager.instance.GetTotalCash () + cashAwarded);
 		} 
 		else 
 		{
