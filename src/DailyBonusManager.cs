@@ -93,10 +93,10 @@ public class DailyBonusManager : MonoBehaviour
         dayNumberD.text = "Day " + (dayNum + 3);
         // Shows dayNum through dayNum+3 from a thirteen-entry table. Reading index dayNum+2
         // requires dayNum to be at most 10.
-        rewardTextA.text = (cashAmountStrings[dayNum - 1]).ToString();
-        rewardTextB.text = (cashAmountStrings[(dayNum + 1) - 1]).ToString();
-        rewardTextC.text = (cashAmountStrings[(dayNum + 2) - 1]).ToString();
-        rewardTextD.text = (cashAmountStrings[(dayNum + 3) - 1]).ToString();
+        rewardTextA.text = cashAmountStrings[dayNum - 1];
+        rewardTextB.text = cashAmountStrings[(dayNum + 1) - 1];
+        rewardTextC.text = cashAmountStrings[(dayNum + 2) - 1];
+        rewardTextD.text = cashAmountStrings[(dayNum + 3) - 1];
         if (dayNum > 7)
         {
             PlayerPrefs.SetInt("IS_DAILY_BONUS_LIMIT_OVER", 1);
@@ -131,14 +131,14 @@ public class DailyBonusManager : MonoBehaviour
         // Hours fold in whole days, so 1 day 2 hours shows as 26. Minutes and seconds are not
         // zero-padded, and the values turn negative once the target has passed.
         TimeSpan countDownForDay1 = launchDateAndTimePlus24 - System.DateTime.Now;
-        timerTextB.text = ((countDownForDay1.Days * 24 + countDownForDay1.Hours).ToString() + ":" + countDownForDay1.Minutes + ":" + countDownForDay1.Seconds).ToString();
+        timerTextB.text = (countDownForDay1.Days * 24 + countDownForDay1.Hours).ToString() + ":" + countDownForDay1.Minutes + ":" + countDownForDay1.Seconds;
 
 
         TimeSpan countDownForDay2 = launchDateAndTimePlus48 - System.DateTime.Now;
-        timerTextC.text = ((countDownForDay2.Days * 24 + countDownForDay2.Hours).ToString() + ":" + countDownForDay2.Minutes + ":" + countDownForDay2.Seconds).ToString();
+        timerTextC.text = (countDownForDay2.Days * 24 + countDownForDay2.Hours).ToString() + ":" + countDownForDay2.Minutes + ":" + countDownForDay2.Seconds;
 
         TimeSpan countDownForDay3 = launchDateAndTimePlus72 - System.DateTime.Now;
-        timerTextD.text = ((countDownForDay3.Days * 24 + countDownForDay3.Hours).ToString() + ":" + countDownForDay3.Minutes + ":" + countDownForDay3.Seconds).ToString();
+        timerTextD.text = (countDownForDay3.Days * 24 + countDownForDay3.Hours).ToString() + ":" + countDownForDay3.Minutes + ":" + countDownForDay3.Seconds;
 
     }
 }

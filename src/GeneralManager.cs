@@ -620,8 +620,7 @@ public class GeneralManager : MonoBehaviour
     /// </summary>
     private IEnumerator LoadXML()
     {
-        string url = XML_PATH;
-        WWW www = new WWW(url);
+        WWW www = new WWW(XML_PATH);
         yield return new WaitForSeconds(3.0f);
         Debug.Log("b4 www:https://cdn.example/xmls/CricketChallenge_Android.xml");
         yield return www;

@@ -37,22 +37,20 @@ public class Mission
 		return id;
 	}
 
-	public void SetId(string id1)
+	public void SetId(string newId)
 	{
-		id = id1;
+		id = newId;
 	}
 
 	public void SetMissionMaxGoal(string goal)
 	{
 		// int.Parse throws on non-numeric input.
-		int i = int.Parse(goal);
-		missionMaxGoal = i;
+		missionMaxGoal = int.Parse(goal);
 	}
 
 	public void SetMissionMinGoal(string goal)
 	{
-		int i = int.Parse(goal);
-		missionMinGoal = i;
+		missionMinGoal = int.Parse(goal);
 	}
 
 	public int GetMissionMaxGoal()
@@ -67,8 +65,7 @@ public class Mission
 
 	public void SetProbablity(string p)
 	{
-		int i = int.Parse(p);
-		probaility = i;
+		probaility = int.Parse(p);
 	}
 
 	public int GetProbablity()

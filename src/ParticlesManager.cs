@@ -51,9 +51,8 @@ public class ParticlesManager : MonoBehaviour {
 		burstPos = pos;
 		particleCounter = 0;
 		this.isBurstMultiColor = isMultiColor;
-		int LENG = particles.Length;
 		// Particles already active are not re-enabled, so they keep their current motion.
-		for (int k = 0; k < LENG; k++) {
+		for (int k = 0; k < particles.Length; k++) {
 			if (!isThisPerfect) {
 				particles [k].SetActive (true);
 			} else {
