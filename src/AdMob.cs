@@ -207,11 +207,11 @@ public class AdMob : MonoBehaviour {
         }
     }
 
-    public void ShowRewardBasedVideo(REWARD_TYPE rewardType1 = REWARD_TYPE.CASH)
+    public void ShowRewardBasedVideo(REWARD_TYPE requestedRewardType = REWARD_TYPE.CASH)
     {
         // Stored before the availability check, so it is overwritten even when no video plays. The
         // reward handler uses whatever value was set last.
-        rewardType = rewardType1;
+        rewardType = requestedRewardType;
         if (isRewardedVideoAvailable)
         {
             rewardBasedVideo.Show();

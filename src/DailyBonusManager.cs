@@ -105,8 +105,8 @@ public class DailyBonusManager : MonoBehaviour
     public void GetItButtonPressed()
     {
         // The reward comes from the DAY_NUM entry. For example, day 3 pays 1500.
-        int num = cashAmounts[PlayerPrefs.GetInt("DAY_NUM", 1) - 1];
-        GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + num);
+        int cashReward = cashAmounts[PlayerPrefs.GetInt("DAY_NUM", 1) - 1];
+        GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + cashReward);
         GameManager.instance.ShowGenericNotification(cashAmountStrings[PlayerPrefs.GetInt("DAY_NUM", 1) - 1] + " cash added", 1);
         getItButtonA.SetActive(false);
         // Recording the claimed day is what stops the button reappearing on the next enable.

@@ -169,8 +169,8 @@ public class GameManager : MonoBehaviour
 
 		// The batsman sits one eighth of the width in from the left edge, e.g. width 16 gives x =
 		// -6.
-		float 	a = HORIZONTAL_SIZE / 8.0f;
-		BATSMAN_X_POS = -HORIZONTAL_SIZE/2.0f + a;
+		float 	leftInset = HORIZONTAL_SIZE / 8.0f;
+		BATSMAN_X_POS = -HORIZONTAL_SIZE/2.0f + leftInset;
 		Debug.Log("BATSMAN_X_POS:"+BATSMAN_X_POS+":"+(-BATSMAN_X_POS/2.0f));
 
 		// The two negations cancel, so the ring starts at half the batsman's x, e.g. -3 when the
@@ -224,9 +224,9 @@ public class GameManager : MonoBehaviour
 		// the integer overload of Random.Range excludes its maximum.
 		while(this.gameObject.activeSelf)
 		{
-			float 	rand1 = Random.Range (50, 90);
+			float 	delay = Random.Range (50, 90);
 
-			yield return new WaitForSeconds(rand1);
+			yield return new WaitForSeconds(delay);
 
 			// A new cashpack is spawned only when none is shown and its PowerUp component reports
 			// no running effect.

@@ -75,8 +75,8 @@ public class GameOverPanel : MonoBehaviour
 
 	public void ShareScreenshot()
 	{
-		string 	str = "My total runs are " + PlayerPrefs.GetInt ("TotalRuns", 0).ToString () + ". Beat my score.";
-		GeneralManager.instance.ShareOnFacebook (str, false, false, false);
+		string 	message = "My total runs are " + PlayerPrefs.GetInt ("TotalRuns", 0).ToString () + ". Beat my score.";
+		GeneralManager.instance.ShareOnFacebook (message, false, false, false);
 		SoundManager.instance.PlayButtonClickSFX ();
 	}
 	

@@ -263,14 +263,14 @@ public class GameOverPanelMultiplayer : MonoBehaviour
 		Parent3DObject.SetActive(false);
 
 		//Additional scoring to boost your scores
-		float percentage1 = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100f / ScoreManager.instance.numOfBallPlayedinSession) * (ScoreManager.instance.levelRuns);
+		float strikeRate = ScoreManager.instance.numOfBallPlayedinSession == 0 ? 0 : (100f / ScoreManager.instance.numOfBallPlayedinSession) * (ScoreManager.instance.levelRuns);
 
-		int additionalRuns1 = (int)(percentage1 * (ScoreManager.instance.levelRuns));
+		int bonusScore = (int)(strikeRate * (ScoreManager.instance.levelRuns));
 
 		// The bonus is runs-per-100-balls multiplied by runs again, so it grows with the square of
 		// the runs. For example, 30 runs off 12 balls gives 100/12*30 = 250, and 250*30 = 7500 is
 		// added to TotalScore. The value is truncated toward zero by the int cast.
-		PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + additionalRuns1);
+		PlayerPrefs.SetInt("TotalScore", PlayerPrefs.GetInt("TotalScore", 0) + bonusScore);
 
 		// This runs after cash and score are saved, once per activation of the panel.
 		GameManager.instance.UpdateGamePlayCounter();

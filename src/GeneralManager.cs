@@ -365,9 +365,9 @@ public class GeneralManager : MonoBehaviour
         }
     }
 
-    public void SetIsAdsRemoved(bool flag)
+    public void SetIsAdsRemoved(bool isAdsRemoved)
     {
-        if (flag == true)
+        if (isAdsRemoved == true)
         {
             PlayerPrefs.SetInt("IsAdsRemoved", 1);
         }

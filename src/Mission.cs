@@ -126,18 +126,18 @@ public class Mission
 
 	public void MarkCompleteStatus(bool status)
 	{
-		string status1;
+		string storedStatus;
 		if(status == true)
 		{
-			status1 = "1";
+			storedStatus = "1";
 		}
 		else
 		{
-			status1 = "0";
+			storedStatus = "0";
 		}
 
 		// Completion is stored as the string "1" or "0"; a missing key reads as not completed.
-		PlayerPrefs.SetString("MissioneId_" + id, status1);
+		PlayerPrefs.SetString("MissioneId_" + id, storedStatus);
 	}
 
 	public bool IsMissionCompleted()

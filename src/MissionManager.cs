@@ -171,26 +171,26 @@ public class MissionManager : MonoBehaviour {
 			// Mission objects instead of replacing them.
 			if(missions[i]==null)
 				missions [i] = new Mission ();
-			XmlNode obj = nodeLst[i] as XmlNode;
+			XmlNode missionNode = nodeLst[i];
 
 			// Every Mission element must contain UniqueId, MissionDes, MinGoal, MaxGoal and
 			// Probability, because a missing child makes SelectSingleNode return null and the
 			// InnerText read throws.
-			XmlNode uniqeIDNode = obj.SelectSingleNode("UniqueId");
+			XmlNode uniqeIDNode = missionNode.SelectSingleNode("UniqueId");
 			missions[i].SetId(uniqeIDNode.InnerText);
 
-			XmlNode MissionDesNode = obj.SelectSingleNode("MissionDes");
+			XmlNode MissionDesNode = missionNode.SelectSingleNode("MissionDes");
 			missions[i].SetMissionDescription(MissionDesNode.InnerText);
 				
 				
-			XmlNode MissionMinGoalNode = obj.SelectSingleNode("MinGoal");
+			XmlNode MissionMinGoalNode = missionNode.SelectSingleNode("MinGoal");
 			missions[i].SetMissionMinGoal(MissionMinGoalNode.InnerText);
 			
 			
-			XmlNode MissionMaxGoalNode = obj.SelectSingleNode("MaxGoal");
+			XmlNode MissionMaxGoalNode = missionNode.SelectSingleNode("MaxGoal");
 			missions[i].SetMissionMaxGoal(MissionMaxGoalNode.InnerText);
 
-			XmlNode ProbabilityNode = obj.SelectSingleNode("Probability");
+			XmlNode ProbabilityNode = missionNode.SelectSingleNode("Probability");
 			missions[i].SetProbablity(ProbabilityNode.InnerText);
 
 			// The key is built from the Mission object's ToString(), not from its id.

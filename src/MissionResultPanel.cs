@@ -106,9 +106,9 @@ public class MissionResultPanel : MonoBehaviour {
 		// balls gives 150 times 30, which is 4500. With zero balls played it is 0.
 		float levelRunsExpressed=ScoreManager.instance.numOfBallPlayedinSession==0 ? 0 : ((100f/ScoreManager.instance.numOfBallPlayedinSession)*ScoreManager.instance.levelRuns);
 		var total=levelRunsExpressed*ScoreManager.instance.levelRuns;
-		int val = (int)total;
+		int gameScore = (int)total;
 		// The score for each game is added to a running total that is stored in PlayerPrefs.
-		PlayerPrefs.SetInt ("TotalScore", PlayerPrefs.GetInt ("TotalScore", 0) + val);
+		PlayerPrefs.SetInt ("TotalScore", PlayerPrefs.GetInt ("TotalScore", 0) + gameScore);
 		totalScoreText.text = "" + PlayerPrefs.GetInt ("TotalScore", 0);
 
 		GameManager.instance.UpdateGamePlayCounter ();

@@ -68,7 +68,7 @@ public class PowerUp : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
 		// Scale pulses between 1 and 1.25 over a 1 second cycle.
-		float fontSize = 1 + Mathf.PingPong (Time.time * 0.5f, 0.25f);
-		this.gameObject.transform.localScale = new Vector3 (fontSize, fontSize, fontSize);
+		float scale = 1 + Mathf.PingPong (Time.time * 0.5f, 0.25f);
+		this.gameObject.transform.localScale = new Vector3 (scale, scale, scale);
 	}
 }

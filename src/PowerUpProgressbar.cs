@@ -8,7 +8,7 @@ using UnityEngine.UI;
 public class PowerUpProgressbar : MonoBehaviour {
 	public GameManager.PowerUpType powerUpType;
 	private Image fillImage;
-	private float j;
+	private float elapsedFraction;
 
 	// Use this for initialization
 	void Start () {
@@ -21,29 +21,29 @@ public class PowerUpProgressbar : MonoBehaviour {
     void OnEnable () {
 		fillImage = GetComponent<Image>();
 		fillImage.fillAmount = 1;
-		j = 0;
+		elapsedFraction = 0;
 	}
 
     // Update is called once per frame
     void Update () {
-		// While paused, j does not advance, so the bar freezes instead of draining.
+		// While paused, elapsedFraction does not advance, so the bar freezes instead of draining.
 		if(GameManager.instance.isGamePaused){
 			return;
 		}
         switch (powerUpType)
         {
             case GameManager.PowerUpType.POWERUP_NOWICKETS:
-                // j grows by 1/40 per second, so the bar empties after about 40 seconds of
+                // elapsedFraction grows by 1/40 per second, so the bar empties after about 40 seconds of
                 // unpaused play.
-                j += Time.deltaTime * 1 / 40f;
-                fillImage.fillAmount = 1 - j;
-                fillImage.color = Color.Lerp(Color.green, Color.red, j);
+                elapsedFraction += Time.deltaTime * 1 / 40f;
+                fillImage.fillAmount = 1 - elapsedFraction;
+                fillImage.color = Color.Lerp(Color.green, Color.red, elapsedFraction);
                 // The bar is reset before the object is disabled, so a later activation starts
                 // full even without OnEnable.
                 if (fillImage.fillAmount <= 0)
                 {
                     fillImage.fillAmount = 1;
-                    j = 0;
+                    elapsedFraction = 0;
 
                     // Restores the stumps only if the power-up is still marked active, so an
                     // expiry after it was already ended does nothing more.
@@ -60,13 +60,13 @@ public class PowerUpProgressbar : MonoBehaviour {
                 break;
 
             case GameManager.PowerUpType.POWERUP_SPRINGBAT:
-                j += Time.deltaTime * 1 / 40f;
-                fillImage.fillAmount = 1 - j;
-                fillImage.color = Color.Lerp(Color.green, Color.red, j);
+                elapsedFraction += Time.deltaTime * 1 / 40f;
+                fillImage.fillAmount = 1 - elapsedFraction;
+                fillImage.color = Color.Lerp(Color.green, Color.red, elapsedFraction);
                 if (fillImage.fillAmount <= 0)
                 {
                     fillImage.fillAmount = 1;
-                    j = 0;
+                    elapsedFraction = 0;
 
                     if (GameManager.instance.isSpringBatActive)
                     {
@@ -82,13 +82,13 @@ public class PowerUpProgressbar : MonoBehaviour {
 
             case GameManager.PowerUpType.POWERUP_MULTIPLIER:
                 // Multiplier lasts about 30 seconds: 1/30 per second.
-                j += Time.deltaTime * 1 / 30f;
-                fillImage.fillAmount = 1 - j;
-                fillImage.color = Color.Lerp(Color.green, Color.red, j);
+                elapsedFraction += Time.deltaTime * 1 / 30f;
+                fillImage.fillAmount = 1 - elapsedFraction;
+                fillImage.color = Color.Lerp(Color.green, Color.red, elapsedFraction);
                 if (fillImage.fillAmount <= 0)
                 {
                     fillImage.fillAmount = 1;
-                    j = 0;
+                    elapsedFraction = 0;
 
                     if (GameManager.instance.is2XMultiplierActive)
                     {

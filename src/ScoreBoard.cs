@@ -109,7 +109,7 @@ public class ScoreBoard : MonoBehaviour {
 		}
 	}
 
-	private IEnumerator AwardScore1()
+	private IEnumerator FlashBoardColor()
 	{
 		scoreBoardImage.color = Color.green;
 		yield return new WaitForSeconds(0.5f);

@@ -25,13 +25,13 @@ public class ScoreBoardManager : MonoBehaviour {
 		
 		// The int overload gives 1 to 299: 1 to 99 picks panel 1 (99 values), and 100 to 199 and
 		// 200 to 299 each give 100 values.
-		float tempRan1 = Random.Range(1, 300);
+		float randomValue = Random.Range(1, 300);
 		
-		if(tempRan1 < 100)
+		if(randomValue < 100)
 			scoreBoardPanelRight1.SetActive(true);
-		else if(tempRan1 < 200)
+		else if(randomValue < 200)
 			scoreBoardPanelRight2.SetActive(true);
-		else if(tempRan1 < 300)
+		else if(randomValue < 300)
 			scoreBoardPanelRight3.SetActive(true);
 	}
 

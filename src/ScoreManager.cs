@@ -198,14 +198,14 @@ public class ScoreManager : MonoBehaviour
     /// Adds runs unless the current ball is a clean bowled, then refreshes the chase display and
     /// the active mode's board.
     /// </summary>
-    public void UpdateLevelRuns(int score1)
+    public void UpdateLevelRuns(int runs)
     {
         if (BallManager.instance.currentBallLeft.cleanBold)
         {
             return;
         }
 
-        levelRuns += score1;
+        levelRuns += runs;
 
         // While chasing a score, shows the runs still needed; without Google Play Games (or with no
         // rival loaded) the chase ends once it is beaten.
@@ -271,6 +271,6 @@ public class ScoreManager : MonoBehaviour
         }
 
 		// Lifetime TotalRuns includes the multiplier bonus, while mission totals do not.
-		PlayerPrefs.SetInt("TotalRuns", PlayerPrefs.GetInt("TotalRuns", 0)+score1);
+		PlayerPrefs.SetInt("TotalRuns", PlayerPrefs.GetInt("TotalRuns", 0)+runs);
     }
 }

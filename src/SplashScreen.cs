@@ -6,7 +6,7 @@ public class SplashScreen : MonoBehaviour
 {
 	public Image splashCanvas;
 	public Text loadingText;
-	int i;
+	int secondsWaited;
 	
 	// Use this for initialization
 	void Start ()
@@ -19,9 +19,9 @@ public class SplashScreen : MonoBehaviour
 	IEnumerator LoadMainScene ()
 	{
 		bool isAdShown = false;
-		while (i<5) {
+		while (secondsWaited<5) {
 			yield return new WaitForSeconds (1);
-			i++;
+			secondsWaited++;
 		}
 
 		if (!isAdShown)
