@@ -24,7 +24,7 @@ public class DotsManager : MonoBehaviour {
 	/// <summary>
 	/// Called on the first tap of a game; the waiting delivery sets off once this flag clears.
 	/// </summary>
-	public void SomeRandomFunction () {
+	public void StartInnings () {
 		MissionManager.instance.startTime = Time.time;
 	}
 

@@ -64,7 +64,7 @@ public class InputManager : MonoBehaviour {
 							// blocks repeats until it is set again elsewhere.
 							if (DotsManager.instance.isThisFirstClick)
 							{
-								DotsManager.instance.SomeRandomFunction();
+								DotsManager.instance.StartInnings();
 								DotsManager.instance.isThisFirstClick=false;
 							}
 							else if (enableInputTaking)
