@@ -78,7 +78,8 @@ public class GeneralManager : MonoBehaviour
     public Texture2D myAdDownloadedImage; // texture to be downlaoded and shown in my ad
 
     /// <summary>
-    /// Stops any running exit coroutine first and then starts a fresh one.
+    /// Stopping by a fresh IEnumerator does not stop an exit coroutine already running, so each
+    /// call starts another one.
     /// </summary>
     public void ExitGame()
     {
