@@ -76,7 +76,7 @@ public class ChallengesResultPanel : MonoBehaviour
             GoogleAnalyticsV4.instance.LogEvent("ChallengeResult", "ChallengeCompleted", "", 0);
             int cashEarned = GameManager.REWARD_CASH_ON_CHALLENGE_COMPLETION;
             CashEarnedText.text = "Cash Rewarded:" + cashEarned.ToString();
-            GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + GameManager.REWARD_CASH_ON_CHALLENGE_COMPLETION);
+            GeneralManager.instance.SetTotalCash(GeneralManager.instance.GetTotalCash() + cashEarned);
         }
         else
         {
